@@ -1,0 +1,215 @@
+using UnityEngine;
+using Torronor;
+using System.Collections.Generic;
+using DG.Tweening;
+
+public class ShopItem : MonoBase {
+	public string title;
+	public int coin;
+	public float money;
+	public string sku;
+
+	public ShopItemType type;
+
+	public List<GameObject> iconList;
+
+	public UILabel txtTitle;
+	public UILabel txtCoin;
+	public UILabel txtMoney;
+	public GameObject maxSprite;
+
+	bool effectRun;
+	// Use this for initialization
+	void Start () {
+		txtTitle.text = title;
+		txtCoin.text = coin.ToString ();
+		txtMoney.text = money + "$";
+		maxSprite.SetActive (false);
+
+		LoadIcon ();
+
+	}
+	public void OnClickBuyCoin(){
+		if (IsMax ()) {
+			PopupConfirm.Instance.Show ("Warning", "Max level reached", () => {
+			});
+			return;
+		}
+		if (!effectRun) {
+			PopupConfirm.Instance.Show ("Confirm", "Are you sure to buy?", () => {
+				if (GetCoin () <= GameSharedPref.GetCoin()) {
+					CheckBuyItem ();
+					GameSharedPref.SetCoin ((int)-GetCoin ());
+				} else {
+					ShopManager.Instance.OnClickInApp ();
+				}
+			});
+		}
+
+	}
+	public void OnClickBuyInApp(){
+		if (IsMax ())
+			return;
+		InAppManager.Instance.PurchaseProduct (GetSku(), (shop) => {
+			if(shop.success){
+				CheckBuyItem ();
+				GoogleAnalyticManager.Instance.ReportEvent(EventCategory.InAppSuccess, "Buy InApp Success sku : " + GetSku());
+			}else{
+				GoogleAnalyticManager.Instance.ReportEvent(EventCategory.InAppFail, "Buy InApp Failed sku : " + GetSku());
+			}
+		});
+	}
+	public void CheckBuyItem(){
+
+		if(type == ShopItemType.Heart){
+			GameSharedPref.SetLife(1);
+			GoogleAnalyticManager.Instance.ReportEvent(EventCategory.BuyLife, "Buy Life success : " + GameSharedPref.GetLife()
+				                                          + " || Coin : " + GameSharedPref.GetCoin());
+		}
+		else if(type == ShopItemType.Kame){
+			GameSharedPref.SetKame(1);
+			GoogleAnalyticManager.Instance.ReportEvent(EventCategory.BuyKame, "Buy Kame success : " + GameSharedPref.GetKame()
+				+ " || Coin : " + GameSharedPref.GetCoin());
+		}
+		else if(type == ShopItemType.Power){
+			GameSharedPref.SetPower(20);
+			GoogleAnalyticManager.Instance.ReportEvent(EventCategory.BuyPower, "Buy Power success : " + GameSharedPref.GetPower()
+				+ " || Coin : " + GameSharedPref.GetCoin());
+		}
+
+		LoadIcon ();
+
+		ShopManager.Instance.UpdateCoin ();
+
+		effectRun = true;
+
+		if (type == ShopItemType.Heart) {
+			var icon = iconList[GameSharedPref.GetLife()-1].transform.parent;
+			icon.GetChild(0).localScale = Vector3.zero;
+
+			ShopManager.Instance.EffectHeart (icon, () => {
+				icon.GetChild(0).DOScale(1, 0.5f);
+				effectRun = false;
+			});
+		} else if (type == ShopItemType.Kame) {
+			var icon = iconList[GameSharedPref.GetKame()-1].transform.parent;
+			icon.GetChild(0).localScale = Vector3.zero;
+
+			ShopManager.Instance.EffectKame (icon, () => {
+				icon.GetChild(0).DOScale(1, 0.5f);
+				effectRun = false;
+			});
+		} else if (type == ShopItemType.Power) {
+			var icon = iconList[GameSharedPref.GetPower ()/20-1].transform.parent;
+			icon.GetChild(0).localScale = Vector3.zero;
+
+			ShopManager.Instance.EffectPower (icon, () => {
+				icon.GetChild(0).DOScale(1, 0.5f);
+				effectRun = false;
+			});
+		}
+
+	}
+
+	public void LoadIcon(){
+
+		int num = 0;
+
+		if (type == ShopItemType.Heart) {
+			num = GameSharedPref.GetLife ();
+			if(num == 6){
+				maxSprite.SetActive(true);
+			}
+			if(num >= 6){
+				txtCoin.text = "Max";
+				txtMoney.text = "Max";
+			}else{
+				txtCoin.text = ShopManager.Instance.GetBuyCoin(type, num).ToString();
+				txtMoney.text = ShopManager.Instance.GetBuyInApp(type, num) + "$";
+			}
+
+		} else if (type == ShopItemType.Kame) {
+			num = GameSharedPref.GetKame ();
+			if(num == 6){
+				maxSprite.SetActive(true);
+			}
+			if(num >= 6){
+				txtCoin.text = "Max";
+				txtMoney.text = "Max";
+			}else{
+				txtCoin.text = ShopManager.Instance.GetBuyCoin(type, num).ToString();
+				txtMoney.text = ShopManager.Instance.GetBuyInApp(type, num) + "$";
+			}
+		} else if (type == ShopItemType.Power) {
+			num = GameSharedPref.GetPower () / 20;
+			if(num == 6){
+				maxSprite.SetActive(true);
+			}
+			if(num >= 6){
+				txtCoin.text = "Max";
+				txtMoney.text = "Max";
+			}else{
+				txtCoin.text = ShopManager.Instance.GetBuyCoin(type, num).ToString();
+				txtMoney.text = ShopManager.Instance.GetBuyInApp(type, num) + "$";
+			}
+		}
+
+		for (int i = 0; i < iconList.Count; i++) {
+			if(i < num){
+				iconList[i].SetActive(true);
+			}else{
+				iconList[i].SetActive(false);
+			}
+		}
+	}
+
+	public string GetSku() {
+		int num = 0;
+
+		if (type == ShopItemType.Heart) {
+			num = GameSharedPref.GetLife ();
+			return ShopManager.Instance.GetSku(type, num);
+		} else if (type == ShopItemType.Kame) {
+			num = GameSharedPref.GetKame ();
+			return ShopManager.Instance.GetSku(type, num);
+		} else if (type == ShopItemType.Power) {
+			num = GameSharedPref.GetPower () / 20;
+			return ShopManager.Instance.GetSku(type, num);
+		}
+
+		return string.Empty;
+	}
+	public float GetCoin() {
+		int num = 0;
+
+		if (type == ShopItemType.Heart) {
+			num = GameSharedPref.GetLife ();
+			return ShopManager.Instance.GetBuyCoin(type, num);
+		} else if (type == ShopItemType.Kame) {
+			num = GameSharedPref.GetKame ();
+			return ShopManager.Instance.GetBuyCoin(type, num);
+		} else if (type == ShopItemType.Power) {
+			num = GameSharedPref.GetPower () / 20;
+			return ShopManager.Instance.GetBuyCoin(type, num);
+		}
+
+		return 0;
+	}
+
+	public bool IsMax(){
+		if(type == ShopItemType.Heart){
+			if(GameSharedPref.IsMaxLife){
+				return true;
+			}
+		}else if(type == ShopItemType.Kame){
+			if(GameSharedPref.IsMaxKame){
+				return true;
+			}
+		}else if(type == ShopItemType.Power){
+			if(GameSharedPref.IsMaxPower){
+				return true;
+			}
+		}	
+		return false;
+	}
+}

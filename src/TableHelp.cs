@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class TableHelp : MonoBase {
+	public string message;
+
+	public override void OnTriggerEnter2D(Collider2D col){
+		if (col.CompareTag ("Player")) {
+			TableHelp mess = col.GetComponent<TableHelp> ();
+			// Each help sign passes its own message; the panel is shared, so only one text is
+			// shown at a time.
+			PanelHelp.Instance.Show (message);
+		}
+	}
+
+	public override void OnTriggerExit2D(Collider2D col){
+		if (col.CompareTag ("Player")) {
+			PanelHelp.Instance.Hide ();
+		}
+	}
+}
