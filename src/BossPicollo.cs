@@ -68,7 +68,7 @@ public class BossPicollo : EnemyBase
 			// between the x of stand 1 and stand 2, half a collider height above stand 1.
 			if (LevelManager.Instance.LimitBeam < 3) {
 				float point = Random.Range (pointStand1.position.x, pointStand2.position.x);
-				PoolUtils.Spawn ("[Beam]", new Vector3 (point, pointStand1.position.y + this.collider2D.size.y / 2));
+				PoolUtils.Spawn ("[Beam]", new Vector3 (point, pointStand1.position.y + this.collider2D.size.y / 2), Quaternion.identity);
 				LevelManager.Instance.LimitBeam++;
 			}
 		}
@@ -95,9 +95,9 @@ public class BossPicollo : EnemyBase
 			DOTween.Sequence ().AppendInterval (fireRate * i).AppendCallback (() => {
 				SoundManager.Instance.PlaySound("pic_skill1");
 				SetAnimationState (1, fireAnimation, false);
-				BulletBoss bullet = PoolUtils.Spawn<BulletBoss> (skill1, gunTip.position);
+				BulletBoss bullet = PoolUtils.Spawn<BulletBoss> (skill1, gunTip.position, Quaternion.identity);
 				bullet.Move (true, bulletSpeed);
-				BulletBoss bullet2 = PoolUtils.Spawn<BulletBoss> (skill1, gunTip.position);
+				BulletBoss bullet2 = PoolUtils.Spawn<BulletBoss> (skill1, gunTip.position, Quaternion.identity);
 				bullet2.Move (false, bulletSpeed);
 				indexCheck++;
 				// indexCheck is shared by every phase. Only the last of the numberShoot callbacks
@@ -131,10 +131,10 @@ public class BossPicollo : EnemyBase
 					for (int j = 0; j < 8; j++) {
 						DOTween.Sequence ().AppendInterval (j * 0.1f).AppendCallback (() => {
 							if (index == 0) {
-								BulletBoss bullet = PoolUtils.Spawn<BulletBoss> (skill2, new Vector3 (point.position.x - 2.2f * k, point.position.y));
+								BulletBoss bullet = PoolUtils.Spawn<BulletBoss> (skill2, new Vector3 (point.position.x - 2.2f * k, point.position.y), Quaternion.identity);
 								bullet.Move (true, bulletSpeed, "down");
 							} else {
-								BulletBoss bullet = PoolUtils.Spawn<BulletBoss> (skill2, new Vector3 (point.position.x + 2.2f * k, point.position.y));
+								BulletBoss bullet = PoolUtils.Spawn<BulletBoss> (skill2, new Vector3 (point.position.x + 2.2f * k, point.position.y), Quaternion.identity);
 								bullet.Move (true, bulletSpeed, "down");
 							}
 							k++;
@@ -160,8 +160,8 @@ public class BossPicollo : EnemyBase
 		enemyTrans.DOPath (paths, 0.5f, PathType.Linear, PathMode.Full3D, 10, Color.green).SetEase (Ease.Linear).SetDelay (1f).OnComplete (() => {
 			// This scales the whole position from the world origin rather than adding an offset,
 			// so (5, 2) becomes (6, 2.4).
-			PoolUtils.Spawn (enemies [Random.Range (0, enemies.Count)].transform, enemyTrans.position * 1.2f);
-			PoolUtils.Spawn (enemies [Random.Range (0, enemies.Count)].transform, enemyTrans.position);
+			PoolUtils.Spawn (enemies [Random.Range (0, enemies.Count)].transform, enemyTrans.position * 1.2f, Quaternion.identity);
+			PoolUtils.Spawn (enemies [Random.Range (0, enemies.Count)].transform, enemyTrans.position, Quaternion.identity);
 			DOTween.Sequence ().AppendInterval (1f).AppendCallback (()=>{
 				ActionIdle ();
 			});
@@ -204,7 +204,7 @@ public class BossPicollo : EnemyBase
 				DOTween.Sequence ().AppendInterval (fireRate * i).AppendCallback (() => {
 					SoundManager.Instance.PlaySound("pic_skill1");
 					SetAnimationState (1, fireAnimation, false);
-					BulletBoss bullet = PoolUtils.Spawn<BulletBoss> (skill1, gunTip.position);
+					BulletBoss bullet = PoolUtils.Spawn<BulletBoss> (skill1, gunTip.position, Quaternion.identity);
 					bullet.Move (FlipFace, bulletSpeed);
 					indexCheck++;
 					if (indexCheck == numberShoot) {
@@ -300,10 +300,10 @@ public class BossPicollo : EnemyBase
 	public override void OnTriggerEnter2D (Collider2D col)
 	{
 		if (col.CompareTag ("BoxFighting")) {
-			PoolUtils.Spawn<BulletBoss> ("[Effect]Fire2", new Vector3 (enemyTrans.position.x, enemyTrans.position.y + this.collider2D.size.y / 2));
+			PoolUtils.Spawn<BulletBoss> ("[Effect]Fire2", new Vector3 (enemyTrans.position.x, enemyTrans.position.y + this.collider2D.size.y / 2), Quaternion.identity);
 			Hurt ();
 		} else if (col.CompareTag ("BulletPlayer")) {
-			PoolUtils.Spawn<BulletBoss> ("[Effect]Fire2", new Vector3 (enemyTrans.position.x, enemyTrans.position.y + this.collider2D.size.y / 2));
+			PoolUtils.Spawn<BulletBoss> ("[Effect]Fire2", new Vector3 (enemyTrans.position.x, enemyTrans.position.y + this.collider2D.size.y / 2), Quaternion.identity);
 			PoolUtils.Despawn (col.transform);
 			Hurt ();
 		}

@@ -315,12 +315,12 @@ public class EnemyAI : EnemyBase
                 lookRotation.x = 0;
                 lookRotation.y = 0;
                 gunTip.rotation = lookRotation;
-                BulletEnemy bulletSpawn = PoolUtils.Spawn(bullet, gunTip.position, gunTip.rotation);
+                BulletEnemy bulletSpawn = PoolUtils.Spawn<BulletEnemy>(bullet, gunTip.position, gunTip.rotation);
                 bulletSpawn.Action(shootType, FlipFace, bulletSpeed, enemyTrans);
             }
             else
             {
-                BulletEnemy bulletSpawn = PoolUtils.Spawn(bullet, gunTip.position, Quaternion.identity);
+                BulletEnemy bulletSpawn = PoolUtils.Spawn<BulletEnemy>(bullet, gunTip.position, Quaternion.identity);
                 bulletSpawn.Action(shootType, FlipFace, bulletSpeed, enemyTrans);
             }
         }

@@ -18,7 +18,7 @@ public class EnemyBase : MonoBehaviour {
 	protected EnemyHPBar enemyHPBar;
 
 	[HideInInspector]
-	public Player enemyController2D;
+	public EnemyController2D enemyController2D;
 	protected EnemyController2D enm2D;
 
 	/// <summary>
@@ -56,7 +56,7 @@ public class EnemyBase : MonoBehaviour {
 		// size.
 		currentIndexScale = enemyTrans.localScale.y;
 		enemyHPBar = GetComponent<EnemyHPBar>();
-		enemyController2D = GetComponent<Player>();
+		enemyController2D = GetComponent<EnemyController2D>();
 		enm2D = GetComponent<EnemyController2D>();
 	}
 	

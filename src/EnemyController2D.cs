@@ -20,6 +20,14 @@ public class EnemyController2D : MonoBehaviour
     private bool _restored = true;
     private float currentSpeedWalk;
     private bool isJumping = false;
+
+    /// <summary>
+    /// -1 walking left, 1 walking right, 0 standing, as Update sets the motor.
+    /// </summary>
+    public int direction
+    {
+        get { return left && IsWalk ? -1 : right && IsWalk ? 1 : 0; }
+    }
  
 	void Start()
 	{

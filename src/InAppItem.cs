@@ -46,12 +46,12 @@ public class InAppItem : MonoBase
 
 				GoogleAnalyticManager.Instance.ReportEvent(EventCategory.InAppSuccess, "Buy InApp Success sku : " + sku);
 
-				PopupConfirm.Instance.Show("In-app", "Buy Success " + coin + " coins");
+				PopupConfirm.Instance.Show("In-app", "Buy Success " + coin + " coins", null);
 			}
 			else
 			{
 				GoogleAnalyticManager.Instance.ReportEvent(EventCategory.InAppFail, "Buy InApp Failed sku : " + sku);
-				PopupConfirm.Instance.Show("In-app", "Buy Failed " + coin + " coins");
+				PopupConfirm.Instance.Show("In-app", "Buy Failed " + coin + " coins", null);
 			}	
 		});
 	}

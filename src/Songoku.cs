@@ -383,7 +383,7 @@ public class Songoku : CharacterBase {
             // mix makes the change almost instant.
             if (GetStateAnimation () != CurrentAnimation (jumpAnimation) && !isFire) {
                 skeletonAnimation.state.Data.SetMix (CurrentAnimation (idleAnimation), CurrentAnimation (jumpAnimation), 0.001f);
-                SetAnimationState (0, CurrentAnimation (jumpAnimation));
+                SetAnimationState (0, CurrentAnimation (jumpAnimation), true);
             }
         } else {
             _isJumping = false;
@@ -391,12 +391,12 @@ public class Songoku : CharacterBase {
             // stalled mid-air motor keeps its current animation.
             if (_motor.velocity.sqrMagnitude >= 0.010000001f) {
                 if (GetStateAnimation () != CurrentAnimation (walkAnimation) && !isFire && !isDie) {
-                    SetAnimationState (0, CurrentAnimation (walkAnimation));
+                    SetAnimationState (0, CurrentAnimation (walkAnimation), true);
                 }
             } else {
                 if (_motor.motorState == PlatformerMotor2D.MotorState.OnGround && GetStateAnimation () != CurrentAnimation (idleAnimation) && !isFire && !isDie) {
                     skeletonAnimation.state.Data.SetMix (CurrentAnimation (jumpAnimation), CurrentAnimation (idleAnimation), 0.001f);
-                    SetAnimationState (0, CurrentAnimation (idleAnimation));
+                    SetAnimationState (0, CurrentAnimation (idleAnimation), true);
                 }
 
             }

@@ -1,0 +1,4 @@
+public enum SpiderType {
+	Action,
+	DetectMove
+}

@@ -1,0 +1,5 @@
+public enum SupporterEnum {
+	Turle,
+	Kame,
+	Krilin
+}

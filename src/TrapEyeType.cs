@@ -1,0 +1,5 @@
+public enum TrapEyeType {
+	EyeMove,
+	Move,
+	RotateRopeMove
+}
