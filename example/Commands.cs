@@ -12,7 +12,20 @@ public static class Commands
 		string[] parts = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
 		if (parts.Length == 0 || parts[0].StartsWith("#")) return;
 		string arg = parts.Length > 1 ? parts[1] : "";
-		switch (parts[0])
+		try
+		{
+			Run(parts[0], arg);
+		}
+		catch (Exception e)
+		{
+			// As in the engine, what a button or notification throws is logged and the game goes on.
+			Engine.Log("Exception: " + (e.InnerException ?? e).Message);
+		}
+	}
+
+	static void Run(string command, string arg)
+	{
+		switch (command)
 		{
 			case "wait": Engine.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
 			case "key": Engine.Press(Enum.Parse<KeyCode>(arg)); break;
@@ -26,7 +39,7 @@ public static class Commands
 			case "notify": OneSignal.Notify(arg); break;
 			case "show": Show(); break;
 			case "prefs": foreach (var p in Engine.Prefs) Engine.Log("pref " + p.Key + " = " + p.Value); break;
-			default: Engine.Log("unknown command: " + line); break;
+			default: Engine.Log("unknown command: " + command); break;
 		}
 	}
 

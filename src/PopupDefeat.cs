@@ -26,10 +26,8 @@ public class PopupDefeat : SingletonGame<PopupDefeat>
 			AdmobManager.Instance.ShowInterstitial();
 		});
 
-		// Only the coins collected in this level are passed. Unlike a win, no time is counted down
-		// into coins.
-		GameSharedPref.SetCoin(ControllerManager.Instance.totalCoinEat);
-
+		// The coins collected in this level were saved as they were eaten; they are only shown.
+		// Unlike a win, no time is counted down into coins.
 		txtCoin.text = ControllerManager.Instance.totalCoinEat.ToString();		
 
 		GoogleAnalyticManager.Instance.ReportEvent(EventCategory.LevelFail, "Level Failed : " + GameSharedPref.GetCurrentWorld() + "-" + GameSharedPref.GetCurrentLevel() + 

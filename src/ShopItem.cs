@@ -38,8 +38,8 @@ public class ShopItem : MonoBase {
 		if (!effectRun) {
 			PopupConfirm.Instance.Show ("Confirm", "Are you sure to buy?", () => {
 				if (GetCoin () <= GameSharedPref.GetCoin()) {
-					CheckBuyItem ();
 					GameSharedPref.SetCoin ((int)-GetCoin ());
+					CheckBuyItem ();
 				} else {
 					ShopManager.Instance.OnClickInApp ();
 				}

@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Torronor;
+using RenbeDor;
 
 namespace Scenes
 {
@@ -22,6 +23,14 @@ namespace Scenes
 			if (GameObject.Find("[Services]") != null) return;
 			GameObject go = new GameObject("[Services]");
 			Object.DontDestroyOnLoad(go);
+			// A fresh start of the game: the popups' shared flags begin cleared.
+			TorronorPopupExit.IsShow = false;
+			TorronorPopupUpdate.IsShow = false;
+			Textures("new_game", "RenbeDor/Sprites/Common/fade", "RenbeDor/Sprites/Facebook/bg_help",
+				"RenbeDor/Sprites/Facebook/send", "RenbeDor/Sprites/Facebook/bg_small_help",
+				"RenbeDor/Sprites/Topup/button_exit", "RenbeDor/Sprites/Facebook/texbox");
+			Engine.RegisterResource("RenbeDor/Sprites/InputName/box_name", new Texture2D(320, 64));
+			Engine.RegisterResource("RenbeDor/Fonts/TAHOMABD", new Font("TAHOMABD"));
 
 			go.AddComponent<HTTPClientMain>().url = Host.AdsUrl;
 			TorronorAdManager ads = go.AddComponent<TorronorAdManager>();
@@ -42,23 +51,56 @@ namespace Scenes
 			fb.InitFacebook = true;
 			fb.InitGCM = true;
 			fb.InitAdFlyer = true;
+			fb.oneSignalId = "onesignal-app";
+			fb.googleProject = "gcm-project";
+			fb.adFlyerKey = "appsflyer-key";
+			Kit.Obj("RenbeDorMain", go.transform).AddComponent<RenbeDorMain>().gameObject.AddComponent<RenbeDorDialogs>();
 
-			GameObject update = new GameObject("PopupUpdate");
-			update.transform.parent = go.transform;
+			GameObject update = Kit.Obj("PopupUpdate", go.transform);
 			update.transform.position = Vector3.one * 1500;
 			update.AddComponent<TorronorPopupUpdate>().txtMessage = Kit.Label("txtMessage", update.transform, "");
+			update.AddComponent<PopupUpdateCancel>();
 
-			GameObject exit = new GameObject("PopupExit");
-			exit.transform.parent = go.transform;
+			GameObject exit = Kit.Obj("PopupExit", go.transform);
 			exit.transform.localPosition = Vector3.one * 2000;
-			GameObject slot = new GameObject("ItemAdExit");
-			slot.transform.parent = exit.transform;
-			slot.AddComponent<UITexture>();
-			ItemAd itemAd = slot.AddComponent<ItemAd>();
-			itemAd.displayType = DisplayTypeAd.Big;
-			itemAd.idAd = 100;
-			slot.SetActive(false);
+			ItemAd itemAd = AdSlots.Slot("ItemAdExit", exit.transform, DisplayTypeAd.Big, 100);
+			itemAd.gameObject.SetActive(false);
 			exit.AddComponent<TorronorPopupExit>().itemAd = itemAd;
+		}
+
+		static void Textures(params string[] paths)
+		{
+			foreach (string path in paths) Engine.RegisterResource(path, new Texture2D(1, 1));
+		}
+	}
+
+	/// <summary>
+	/// The update popup's cancel button: NGUI calls TorronorPopupUpdate.OnCancel with no callback
+	/// (`click PopupUpdate OnClickCancel`; download is `click PopupUpdate OnClickDownload`).
+	/// </summary>
+	public class PopupUpdateCancel : MonoBehaviour
+	{
+		void OnClickCancel()
+		{
+			GetComponent<TorronorPopupUpdate>().OnCancel(null);
+		}
+	}
+
+	/// <summary>
+	/// What the RenbeDor SDK does to show its share-screenshot dialog and its banner: it adds the
+	/// game's FBScript or BFNotification to its own object. Nothing in the game asks for them, so
+	/// the example's `click RenbeDorMain ShareDialog` / `click RenbeDorMain Banner` do.
+	/// </summary>
+	public class RenbeDorDialogs : MonoBehaviour
+	{
+		void ShareDialog()
+		{
+			if (GetComponent<FBScript>() == null) gameObject.AddComponent<FBScript>();
+		}
+
+		void Banner()
+		{
+			gameObject.AddComponent<BFNotification>().SetParameters(2f, "Come back for your daily coins!");
 		}
 	}
 }

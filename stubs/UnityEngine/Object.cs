@@ -127,9 +127,6 @@ namespace UnityEngine
 			foreach (var k in transform.kids) { var r = k.go.GetComponentInChildren<T>(); if (r != null) return r; }
 			return default(T);
 		}
-		// Calls the method of that name on every MonoBehaviour of this object (what a button or message does).
-		public void SendMessage(string methodName) { foreach (var c in comps.ToArray()) Engine.Send(c, methodName); }
-
 		public static GameObject Find(string name) { return Engine.Live().FirstOrDefault(g => g.name == name); }
 		public static GameObject FindGameObjectWithTag(string tag) { return Engine.Live().FirstOrDefault(g => g.tag == tag); }
 	}
