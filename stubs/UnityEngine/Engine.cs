@@ -347,7 +347,7 @@ namespace UnityEngine
 		}
 
 		// ---- Instantiate ----
-		internal static Object Clone(Object original, bool placed, Vector3 position, Quaternion rotation)
+		internal static Object Clone(Object original)
 		{
 			var src = original as GameObject ?? (original as Component)?.go;
 			if (src == null) throw new ArgumentException("Instantiate needs a GameObject or a Component");
@@ -355,8 +355,8 @@ namespace UnityEngine
 			var root = CopyTree(src, null, map);
 			version++;
 			root.name = src.name + "(Clone)";
-			root.transform.localPosition = placed ? position : src.transform.position;
-			root.transform.localRotation = placed ? rotation : src.transform.rotation;
+			root.transform.localPosition = src.transform.position;
+			root.transform.localRotation = src.transform.rotation;
 			foreach (var kv in map.ToArray())
 				if (kv.Key is Component c && !(c is Transform)) CopyFields(c, kv.Value, map, 0);
 			if (building == 0 && root.activeInHierarchy)

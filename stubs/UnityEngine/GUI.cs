@@ -2,7 +2,7 @@
 // Button answers Engine.Tap and TextField answers Engine.Type during the next frame's OnGUI.
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { MiddleLeft, MiddleCenter }
 
 	public class GUIStyleState { public Texture2D background; }
 
@@ -32,7 +32,6 @@ namespace UnityEngine
 		public static int depth { get; set; }
 
 		// The first button drawn under the tap takes it, as IMGUI hands the click to the first control.
-		public static bool Button(Rect position, string text) { return Button(position, text, skin.button); }
 		public static bool Button(Rect position, string text, GUIStyle style)
 		{
 			Engine.Gui.Add("Button '" + text + "' at " + position);

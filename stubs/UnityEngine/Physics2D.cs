@@ -37,8 +37,6 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider { get; internal set; }
-		public Vector2 point { get; internal set; }
-		public float fraction { get; internal set; }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
 		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
@@ -136,7 +134,7 @@ namespace UnityEngine
 				if (Cross(start, end, min, max, out var t) && t < best)
 				{
 					best = t;
-					hit = new RaycastHit2D { collider = c, fraction = t, point = start + (end - start) * t };
+					hit = new RaycastHit2D { collider = c };
 				}
 			}
 			return hit;

@@ -25,8 +25,7 @@ namespace UnityEngine
 			get { return par == null ? localRot : par.rotation * localRot; }
 			set { localRotation = par == null ? value : Quaternion.Inverse(par.rotation) * value.Normalized(); }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } }
 		public Vector3 lossyScale { get { return par == null ? localScale : Vector3.Scale(par.lossyScale, localScale); } }
 
 		// Like Unity's `parent =`: the world position, rotation and scale are kept.
@@ -49,7 +48,6 @@ namespace UnityEngine
 			Engine.ActiveChanged(go, was);
 		}
 
-		public int childCount { get { return kids.Count; } }
 		public Transform GetChild(int index) { return kids[index]; }
 		public IEnumerator GetEnumerator() { return kids.ToList().GetEnumerator(); }
 

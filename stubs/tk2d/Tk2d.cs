@@ -1,5 +1,5 @@
 // Stand-in for 2D Toolkit (tk2dButton, tk2dSprite, tk2dClippedSprite, tk2dTextMesh, tk2dSpriteAnimator,
-// tk2dCamera), not the real plug-in: they hold what the game sets (sprite and clip names, text, clip rect);
+// tk2dCamera), not the real plug-in: they hold what the game sets (sprite names, text, clip rect);
 // nothing is drawn. The button's events are public fields so the example can raise them.
 using UnityEngine;
 
@@ -38,22 +38,9 @@ public class tk2dTextMesh : MonoBehaviour
 
 public class tk2dSpriteAnimator : MonoBehaviour
 {
-	[SerializeField] string clipName;
-	bool playing;
-
-	/// <summary>The clip last played by name.</summary>
-	public string CurrentClipName { get { return clipName; } }
-	public bool Playing { get { return playing; } }
-
-	public void Play() { playing = true; }
-
-	public void Play(string name)
-	{
-		clipName = name;
-		playing = true;
-	}
-
-	public void StopAndResetFrame() { playing = false; }
+	public void Play() { }
+	public void Play(string name) { }
+	public void StopAndResetFrame() { }
 }
 
 [System.Serializable]
