@@ -138,8 +138,8 @@ public class EnemyAI : EnemyBase
             tracker.range = range;
         });
 
-        // Walk_ByPath and Slient_Detected start no movement here; Walk_Forever is not listed and
-        // only starts moving when it enters a "GameController" trigger.
+        // Slient_Detected starts no movement here; Walk_Forever is not listed and only starts
+        // moving when it enters a "GameController" trigger.
         switch(aiType)
         {
             case EnemyAIType.Walk_Only:
@@ -168,6 +168,7 @@ public class EnemyAI : EnemyBase
                 Flying ();
                 break;
             case EnemyAIType.Walk_ByPath:
+                WalkByPath ();
                 break;
             case EnemyAIType.Walk_Detected:
                 Walking ();
@@ -706,6 +707,7 @@ public class EnemyAI : EnemyBase
 
         isWalkForever = true;
         CheckDirection();
+        StartCoroutine("WalkForeverAI");
     }
     //=> Enemy move and check wall|ground is valid
     IEnumerator WalkingAI(bool IsRay)

@@ -10,6 +10,7 @@ public class LevelManager : Torronor.SingletonGame<LevelManager>
         public BossTenshinhan BossTenshinhan { get; set;}
         public BossPicollo BossPicollo { get; set;}
         public BossVegeta BossVegeta{get;set;}
+        public Boss4 Boss4{get;set;}
         void Start ()
         {
                 if(levelBoss)
@@ -24,7 +25,7 @@ public class LevelManager : Torronor.SingletonGame<LevelManager>
                         SmoothFollow.Instance.ChangeOffsetCameraY(-1.55f);
                         
                         GameObject.Find("PanelTimer").transform.localPosition = new Vector3(-0.02f,-0.13f,10);
-                        // Only worlds 1 to 3 have a boss; any other world leaves all three boss
+                        // Worlds 1 to 4 have a boss; any other world leaves all four boss
                         // references null.
                         if(GameSharedPref.GetCurrentWorld() == 1)
                         {
@@ -37,6 +38,10 @@ public class LevelManager : Torronor.SingletonGame<LevelManager>
                         else if(GameSharedPref.GetCurrentWorld() == 3)
                         {
                                 BossVegeta = Object.FindObjectOfType<BossVegeta>();
+                        }
+                        else if(GameSharedPref.GetCurrentWorld() == 4)
+                        {
+                                Boss4 = Object.FindObjectOfType<Boss4>();
                         }
                         // The first track plays once, and the looping part starts after the fixed
                         // interval, which is expected to match the first track's length.
@@ -84,7 +89,7 @@ public class LevelManager : Torronor.SingletonGame<LevelManager>
         }
         /// <summary>
         /// Forwards to the boss for the current world. This does nothing on non-boss stages or in
-        /// worlds outside 1 to 3.
+        /// worlds outside 1 to 4.
         /// </summary>
         public void EndBoss()
         {        
@@ -101,6 +106,10 @@ public class LevelManager : Torronor.SingletonGame<LevelManager>
                         else if(GameSharedPref.GetCurrentWorld() == 3)
                         {
                                 BossVegeta.EndGame();
+                        }
+                        else if(GameSharedPref.GetCurrentWorld() == 4)
+                        {
+                                Boss4.EndGame();
                         }
                 }
         }

@@ -52,8 +52,8 @@ public class ShopItem : MonoBase {
 			return;
 		InAppManager.Instance.PurchaseProduct (GetSku(), (shop) => {
 			if(shop.success){
-				CheckBuyItem ();
 				GoogleAnalyticManager.Instance.ReportEvent(EventCategory.InAppSuccess, "Buy InApp Success sku : " + GetSku());
+				CheckBuyItem ();
 			}else{
 				GoogleAnalyticManager.Instance.ReportEvent(EventCategory.InAppFail, "Buy InApp Failed sku : " + GetSku());
 			}

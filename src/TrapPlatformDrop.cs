@@ -27,6 +27,7 @@ public class TrapPlatformDrop : TrapBase {
 					rigid2D.isKinematic = true;
 					collider2D.enabled = true;
 					rigid2D.gravityScale = 0;
+					rigid2D.velocity = Vector2.zero;
 					itemTrans.position = _currentPos;
 				});
 				

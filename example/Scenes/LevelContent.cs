@@ -97,7 +97,7 @@ namespace Scenes
 			float x = Enemies;
 			Walker(Enemy(EnemyAIType.Walk_Only, EnemyShootType.Non_Shoot, x, 0), x);
 			x += 14;
-			EnemyAI forever = Enemy(EnemyAIType.Walk_Forever, EnemyShootType.Non_Shoot, x, 0);
+			EnemyAI forever = Walker(Enemy(EnemyAIType.Walk_Forever, EnemyShootType.Non_Shoot, x, 0), x);
 			forever.beginDirection = EnemyAI.BeginDirection.Right;
 			Thing("WalkZone", x, 0, 1, 1, true, Tags.GAME_CONTROLLER); // it starts walking on entering it
 			x += 14;
@@ -105,7 +105,8 @@ namespace Scenes
 			x += 14;
 			Walker(Enemy(EnemyAIType.Walk_FastAttack, EnemyShootType.Fighting, x, 0), x).GetComponent<TargetTracker>().range = Vector3.one * 3;
 			x += 14;
-			Enemy(EnemyAIType.Walk_ByPath, EnemyShootType.Non_Shoot, x, 0); // no code of its type moves it
+			EnemyAI walkPath = Enemy(EnemyAIType.Walk_ByPath, EnemyShootType.Non_Shoot, x, 0);
+			walkPath.path = Path(walkPath.gameObject, V(0, 0), V(-3, 0));
 			x += 14;
 			Attacker(Walker(Enemy(EnemyAIType.Walk_Detected, EnemyShootType.Fighting, x, 0), x));
 			x += 14;

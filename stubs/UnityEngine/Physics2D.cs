@@ -1,6 +1,7 @@
 // Stand-in for Unity's engine (Unity is not rebuilt): 2D physics without a solver. Bodies move by their velocity
 // under gravity; each fixed step the colliders' world boxes are tested pair by pair for trigger and collision
-// messages; Linecast tests a segment against the boxes.
+// messages, and a dynamic body's solid box is pushed out of the solid boxes it overlaps (no friction, bounce,
+// mass or rotation); Linecast tests a segment against the boxes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -95,6 +96,7 @@ namespace UnityEngine
 					var key = cols[i].id < cols[j].id ? (cols[i], cols[j]) : (cols[j], cols[i]);
 					now[key] = contacts.TryGetValue(key, out var trigger) ? trigger : cols[i].isTrigger || cols[j].isTrigger;
 				}
+			Rest(cols);
 			var ended = contacts.Where(kv => !now.ContainsKey(kv.Key)).ToList();
 			var began = now.Where(kv => !contacts.ContainsKey(kv.Key)).ToList();
 			contacts.Clear();
@@ -120,6 +122,36 @@ namespace UnityEngine
 					Engine.SendAll(b.go, "OnCollisionEnter2D", new Collision2D { collider = a });
 				}
 			}
+		}
+
+		// A dynamic body's solid box leaves each solid box that it overlaps and no dynamic body moves (no mass to
+		// share a push), along the shallower overlap, and its velocity into that box goes to zero; landing on a box
+		// below, it comes to rest there (it would slide on for ever without friction).
+		static void Rest(List<Collider2D> cols)
+		{
+			var dynamic = Engine.Active<Rigidbody2D>().Where(rb => !rb.isKinematic).ToList();
+			var still = cols.Where(c => !c.isTrigger && !dynamic.Any(rb => ReferenceEquals(rb.go, c.go))).ToList();
+			foreach (var rb in dynamic)
+				foreach (var own in cols.Where(c => !c.isTrigger && ReferenceEquals(c.go, rb.go)))
+					foreach (var other in still)
+					{
+						own.Box(out var a0, out var a1);
+						other.Box(out var b0, out var b1);
+						float dx = Math.Min(a1.x, b1.x) - Math.Max(a0.x, b0.x), dy = Math.Min(a1.y, b1.y) - Math.Max(a0.y, b0.y);
+						if (dx <= 0 || dy <= 0) continue;
+						if (dy <= dx)
+						{
+							float side = a0.y + a1.y > b0.y + b1.y ? 1 : -1;
+							rb.transform.position += new Vector3(0, side * dy);
+							if (rb.velocity.y * side < 0) rb.velocity = side > 0 ? Vector2.zero : new Vector2(rb.velocity.x, 0);
+						}
+						else
+						{
+							float side = a0.x + a1.x > b0.x + b1.x ? 1 : -1;
+							rb.transform.position += new Vector3(side * dx, 0);
+							if (rb.velocity.x * side < 0) rb.velocity.x = 0;
+						}
+					}
 		}
 
 		// The nearest box crossed by the segment whose object's layer is in the mask.
