@@ -44,8 +44,9 @@ public static class Commands
 	}
 
 	/// <summary>
-	/// click OBJECT [METHOD]: calls METHOD on OBJECT's components; "down"/"up" raise a tk2dButton's
-	/// or ETCButton's down or up event; no METHOD raises both.
+	/// click OBJECT [METHOD]: what a tap on OBJECT reaches. "down"/"up" raise a tk2dButton's or ETCButton's
+	/// down or up event, no METHOD raises both; any other METHOD is sent to every component that has it as a
+	/// button (see Button). Anything else answers that the object has no such button.
 	/// </summary>
 	static void Click(string arg)
 	{
@@ -57,37 +58,58 @@ public static class Commands
 			return;
 		}
 		string method = parts.Length > 1 ? parts[1] : null;
-		tk2dButton button = target.GetComponent<tk2dButton>();
-		ETCButton etc = target.GetComponent<ETCButton>();
-		if (method == null || method == "down")
-		{
-			if (button != null && button.ButtonDownEvent != null) button.ButtonDownEvent(button);
-			if (etc != null) etc.onDown.Invoke();
-		}
-		if (method == null || method == "up")
-		{
-			if (button != null && button.ButtonUpEvent != null) button.ButtonUpEvent(button);
-			if (etc != null) etc.onUp.Invoke();
-		}
-		if (method == null || method == "down" || method == "up") return;
 		bool found = false;
-		foreach (Component c in target.GetComponents<Component>())
+		if (method == null || method == "down" || method == "up")
 		{
-			MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
-			if (m == null) continue;
-			found = true;
-			m.Invoke(c, null);
+			tk2dButton button = target.GetComponent<tk2dButton>();
+			ETCButton etc = target.GetComponent<ETCButton>();
+			found = button != null || etc != null;
+			if (method == null || method == "down")
+			{
+				if (button != null && button.ButtonDownEvent != null) button.ButtonDownEvent(button);
+				if (etc != null) etc.onDown.Invoke();
+			}
+			if (method == null || method == "up")
+			{
+				if (button != null && button.ButtonUpEvent != null) button.ButtonUpEvent(button);
+				if (etc != null) etc.onUp.Invoke();
+			}
 		}
-		if (!found) Engine.Log("no method " + method + " on " + parts[0]);
+		else
+		{
+			foreach (Component c in target.GetComponents<Component>())
+			{
+				MethodInfo m = Button(c, method);
+				if (m == null) continue;
+				found = true;
+				m.Invoke(c, null);
+			}
+		}
+		if (!found) Engine.Log(parts[0] + " has no button" + (method == null ? "" : " " + method));
 	}
 
 	/// <summary>
-	/// False for what the game parks far off screen to hide it (popups at 1500 or 2000).
+	/// The component's method that a tap reaches, or null: NGUI's OnClick message (private or public), the
+	/// game's public OnClick... handlers, and the public methods of the example's own input stand-ins
+	/// (components whose class is in this assembly, e.g. ScrollSwipe.Next, RenbeDorDialogs.ShareDialog).
+	/// </summary>
+	static MethodInfo Button(Component c, string method)
+	{
+		MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+		if (m == null) return null;
+		if (method == "OnClick") return m;
+		if (!m.IsPublic) return null;
+		return method.StartsWith("OnClick") || m.DeclaringType.Assembly == typeof(Commands).Assembly ? m : null;
+	}
+
+	/// <summary>
+	/// False for what the game parks far off screen to hide it (popups at 1500 or 2000, the shop's coin
+	/// panel at x -1500): 1000 or beyond on either side.
 	/// </summary>
 	static bool Shown(Component c)
 	{
 		for (Transform t = c.transform; t != null; t = t.parent)
-			if (t.localPosition.x >= 1000 || t.localPosition.y >= 1000) return false;
+			if (Mathf.Abs(t.localPosition.x) >= 1000 || Mathf.Abs(t.localPosition.y) >= 1000) return false;
 		return true;
 	}
 

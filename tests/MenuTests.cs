@@ -36,15 +36,21 @@ public class MenuTests : MenuPlay
 	[Fact]
 	public void LoadingShowsTheTurningLightAndLeavesForTheMenu()
 	{
-		Start("Loading", "click Loading ShowLight", "wait 1");
+		// The clip's events: the light at 0.5 s, the full logo at 1.5 s, the light off at 2.5 s, the menu at 3 s.
+		Start("Loading", "wait 0.6");
 		GameObject light = GameObject.Find("light");
-		Assert.NotNull(light);
 		Assert.Equal(0.5f, light.GetComponent<Rotate>().speed);
+		Assert.Null(GameObject.Find("full"));
+		Do("wait 1");
 		Assert.True(light.transform.localRotation.eulerAngles.z > 5);
-		Do("click Loading OnClickSkip", "wait 0.1");
+		Assert.NotNull(GameObject.Find("full"));
+		Do("wait 1");
+		Assert.Null(GameObject.Find("light"));
+		Assert.Equal("Loading", Engine.CurrentScene);
+		Do("wait 0.5");
 		Assert.Equal("MenuScene", Engine.CurrentScene);
 
-		Start("Loading", "click Loading GotoMenu", "wait 0.1");
+		Start("Loading", "wait 0.6", "click Loading OnClickSkip", "wait 0.1");
 		Assert.Equal("MenuScene", Engine.CurrentScene);
 	}
 

@@ -87,8 +87,10 @@ public class SocialTests : Play
 		Assert.True(Saw("GoogleAnalytics LogEvent BuyLife 'Buy Life success : 3 || Coin : 700'"));
 		Assert.True(Saw("GoogleAnalytics LogEvent InAppFail 'Buy InApp Failed sku : item099a'"));
 
-		Start("MainGameScene", "wait 1", "click ControllerManager GameOver", "wait 3", "click PopupDefeat OnClickReplay",
-			"wait 1", "click ButtonPause", "wait 1", "click PopupSettings OnClickMenu", "wait 0.5");
+		// A one-second clock runs out (level_time is the example's key); the replay is paused and left for the menu.
+		PlayerPrefs.SetInt("level_time", 1);
+		Start("MainGameScene", "wait 3.5", "click PopupDefeat OnClickReplay", "wait 0.1", "click ButtonPause", "wait 0.5",
+			"click PopupSettings OnClickMenu", "wait 0.5");
 		Assert.True(Saw("GoogleAnalytics LogEvent LevelFail 'Level Failed : "));
 		Assert.True(Saw("GoogleAnalytics LogEvent ClickReplayGameDefeat"));
 		Assert.True(Saw("GoogleAnalytics LogEvent ClickExitMainGame"));

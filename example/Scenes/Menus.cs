@@ -1,5 +1,6 @@
 // The menu scenes: Loading, MenuScene, MapScene, ShopScene and EndGoku, and the sound manager and
-// confirm popup that every scene needs. Shown things stay below x/y 1000 (the example hides what is parked there).
+// confirm popup that every scene needs. Shown things stay within x/y ±1000 (the example hides what is parked there).
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Torronor;
@@ -68,6 +69,7 @@ namespace Scenes
 			loading.light.SetActive(false);
 			loading.full = Kit.Sprite("full", loading.transform, "loading_full").gameObject;
 			loading.full.SetActive(false);
+			loading.gameObject.AddComponent<LoadingClip>();
 		}
 
 		static void Menu()
@@ -193,6 +195,32 @@ namespace Scenes
 			Sound();
 			Confirm();
 			Kit.Obj("EndGoku").AddComponent<EndGokuManager>();
+		}
+	}
+
+	/// <summary>
+	/// The loading screen's animation clip: it plays LoadingManager's animation events in order over three
+	/// seconds (the light turns, the full logo, the light off, then the menu). The skip button
+	/// (`click Loading OnClickSkip`) leaves before it ends.
+	/// </summary>
+	public class LoadingClip : MonoBehaviour
+	{
+		void Start()
+		{
+			StartCoroutine(Play());
+		}
+
+		IEnumerator Play()
+		{
+			LoadingManager loading = GetComponent<LoadingManager>();
+			yield return new WaitForSeconds(0.5f);
+			loading.ShowLight();
+			yield return new WaitForSeconds(1f);
+			loading.ShowFull();
+			yield return new WaitForSeconds(1f);
+			loading.HideLight();
+			yield return new WaitForSeconds(0.5f);
+			loading.GotoMenu();
 		}
 	}
 

@@ -64,6 +64,8 @@ namespace Scenes
 			GameObject exit = Kit.Obj("PopupExit", go.transform);
 			exit.transform.localPosition = Vector3.one * 2000;
 			ItemAd itemAd = AdSlots.Slot("ItemAdExit", exit.transform, DisplayTypeAd.Big, 100);
+			// A tap on the exit ad (`click ItemAdExit OnClick`) is the ad's click and an exit-game ad click.
+			itemAd.gameObject.AddComponent<AdExitClick>();
 			itemAd.gameObject.SetActive(false);
 			exit.AddComponent<TorronorPopupExit>().itemAd = itemAd;
 		}
@@ -80,7 +82,7 @@ namespace Scenes
 	/// </summary>
 	public class PopupUpdateCancel : MonoBehaviour
 	{
-		void OnClickCancel()
+		public void OnClickCancel()
 		{
 			GetComponent<TorronorPopupUpdate>().OnCancel(null);
 		}
@@ -93,12 +95,12 @@ namespace Scenes
 	/// </summary>
 	public class RenbeDorDialogs : MonoBehaviour
 	{
-		void ShareDialog()
+		public void ShareDialog()
 		{
 			if (GetComponent<FBScript>() == null) gameObject.AddComponent<FBScript>();
 		}
 
-		void Banner()
+		public void Banner()
 		{
 			gameObject.AddComponent<BFNotification>().SetParameters(2f, "Come back for your daily coins!");
 		}
