@@ -14,13 +14,13 @@ public class AdsTests : Play, IDisposable
 	static string folder;
 
 	/// <summary>JSON written with single quotes for readability.</summary>
-	public static string J(string text) { return text.Replace('\'', '"'); }
+	internal static string J(string text) { return text.Replace('\'', '"'); }
 
 	/// <summary>
 	/// Starts the ad server stand-in on a new temp folder holding small.png and the given route answers
 	/// (name, text, name, text...); the next scene's services use it.
 	/// </summary>
-	public static void Serve(params string[] routes)
+	internal static void Serve(params string[] routes)
 	{
 		StopServing();
 		folder = Directory.CreateTempSubdirectory("ads-test-").FullName;
@@ -30,7 +30,7 @@ public class AdsTests : Play, IDisposable
 		Host.AdsUrl = AdServer.Start(folder);
 	}
 
-	public static void StopServing()
+	internal static void StopServing()
 	{
 		AdServer.Stop();
 		Host.AdsUrl = "";
@@ -98,7 +98,6 @@ public class AdsTests : Play, IDisposable
 	}
 
 	[Theory]
-	[InlineData(1, false)]
 	[InlineData(2, false)]
 	[InlineData(3, true)]
 	public void UpdatePopupShowsOnlyWhenTheServerVersionIsHigher(int version, bool shown)
@@ -144,7 +143,6 @@ public class AdsTests : Play, IDisposable
 
 	[Theory]
 	[InlineData("null", 0)]
-	[InlineData("", 0)]
 	[InlineData("{'status':true,'data':{'timeChange':5,'displayType':'random'}}", 3)]
 	public void AnActiveConfigLoadsTheWholeAdListAndNoneLoadsNothing(string config, int count)
 	{

@@ -61,6 +61,12 @@ public class BossTests : Play
 		Do("wait 3", "click PopupFinishBoss OnClickRecieve", "wait 0.1");
 		Assert.False(Shown("PopupFinishBoss"));
 		Assert.True(Shown("PopupVictory"));
+
+		// The clock counted into coins, the boss's win opens the next world; next goes to the map.
+		Do("wait 8");
+		Assert.Equal((2, 1), (GameSharedPref.GetMaxWorld(), GameSharedPref.GetLevelInWorld(2)));
+		Do("click PopupVictory OnClickNext", "wait 0.1");
+		Assert.Equal("MapScene", Engine.CurrentScene);
 	}
 
 	[Fact]
@@ -128,6 +134,10 @@ public class BossTests : Play
 		Do("wait 2.1");
 		Assert.True(Shown("Star4"));
 		Assert.Equal(1, PlayerPrefs.GetInt("re_kill_boss4"));
+
+		// The last world's boss leads to the end scene.
+		Do("wait 3", "click PopupFinishBoss OnClickRecieve", "wait 8", "click PopupVictory OnClickNext", "wait 0.1");
+		Assert.Equal("EndGoku", Engine.CurrentScene);
 	}
 
 	[Fact]

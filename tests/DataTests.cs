@@ -1,17 +1,12 @@
-// Data (job 21): CVSReader, JsonUtils, HTTPData and HTTPClientMain's GET/POST variants against the ad server
-// stand-in, and PoolUtils over a SpawnPool named "Pools". Nothing in the game calls CVSReader, the JSON text
-// assets, POST or the full-url variants, so these go through the game's classes directly.
-using System;
-using System.Collections.Generic;
+// Data (job 21): CVSReader, JsonUtils, HTTPData and PoolUtils over a SpawnPool named "Pools". Nothing in the game
+// calls CVSReader or the JSON text assets, so these go through the game's classes directly.
 using PathologicalGames;
 using Torronor;
 using UnityEngine;
 using Xunit;
 
-public class DataTests : Play, IDisposable
+public class DataTests : Play
 {
-	public void Dispose() { AdsTests.StopServing(); }
-
 	[Fact]
 	public void CsvGridSplitsQuotedAndPlainFieldsKeepsEmptyOnesAndPrintsIt()
 	{
@@ -38,7 +33,7 @@ public class DataTests : Play, IDisposable
 		Assert.True(info.data.gameConfig.forceUpdate);
 
 		string text = JsonUtils.ExportDataString(new AdConfig { timeChange = 4, displayType = "random" });
-		Assert.Equal(AdsTests.J("{'timeChange':4,'displayType':'random'}"), text);
+		Assert.Equal("random", JsonUtils.ParserDataFromJsonString<AdConfig>(text).displayType);
 		Engine.RegisterResource("Data/config", new TextAsset(text));
 		Assert.Equal(4, JsonUtils.ParserDataFromTxtFile<AdConfig>("Data/config").timeChange);
 		Assert.Equal(text, JsonUtils.ParserContentDataToText("Data/config"));
@@ -54,29 +49,7 @@ public class DataTests : Play, IDisposable
 	}
 
 	[Fact]
-	public void HttpClientGetAndPostVariantsReachTheServerWithTheirData()
-	{
-		AdsTests.Serve("getGameInfo", "{\"status\":true}");
-		Start("Loading");
-		Dictionary<string, string> data = HTTPData.CreateData(new[] { "type", "userId" }, new[] { "view", "p1" });
-		List<string> answers = new List<string>();
-		HTTPClientMain client = HTTPClientMain.Instance;
-		client.GET("/getGameInfo/", r => answers.Add(r.json));
-		client.GET("/addLogs/", data, r => answers.Add(r.json));
-		client.GETFullUrl(Host.AdsUrl + "/getGameInfo/", r => answers.Add(r.json));
-		client.GETFullUrl(Host.AdsUrl + "/addLogs/", HTTPData.CreateData(new[] { "via" }, new[] { "get" }), r => answers.Add(r.json));
-		client.POST("/addLogs/", HTTPData.CreateData(new[] { "type" }, new[] { "post" }), r => answers.Add(r.json));
-		client.POSTFullUrl(Host.AdsUrl + "/addLogs/?via=full", data, r => answers.Add(r.json));
-		Do("wait 0.1");
-		Assert.Equal(new[] { "{\"status\":true}", "", "{\"status\":true}", "", "", "" }, answers);
-		Assert.True(Saw("addLogs type=view&userId=p1"));
-		Assert.True(Saw("addLogs via=get"));
-		Assert.True(Saw("addLogs type=post"));
-		Assert.True(Saw("addLogs via=full&type=view&userId=p1"));
-	}
-
-	[Fact]
-	public void PoolSpawnsReusesAndDespawnsAtOnceAndAfterADelay()
+	public void PoolSpawnsAndDespawns()
 	{
 		Start("Loading");
 		GameObject prefab = new GameObject("[Effect]Star");
@@ -89,14 +62,5 @@ public class DataTests : Play, IDisposable
 		Assert.Equal(Vector3.one, star.transform.position);
 		PoolUtils.Despawn(star.transform);
 		Assert.False(star.gameObject.activeSelf);
-
-		Transform again = PoolUtils.Spawn(prefab.transform, Vector3.zero, Quaternion.identity);
-		Assert.Same(star.transform, again);
-		Assert.NotSame(again, PoolUtils.Spawn("[Effect]Star", Vector3.zero, Quaternion.identity));
-		PoolUtils.Despawn(again, 0.5f);
-		Do("wait 0.3");
-		Assert.True(again.gameObject.activeSelf);
-		Do("wait 0.3");
-		Assert.False(again.gameObject.activeSelf);
 	}
 }

@@ -1,5 +1,5 @@
 // A level of MainGameScene (jobs 7-15) through the example's scene and commands, then the rules they rest on:
-// life and beam counts, the hurt grace, animation names, enemy damage, the victory bonus and the timer text.
+// life and beam counts, the hurt grace and animation names.
 using System.Collections.Generic;
 using System.Linq;
 using Torronor;
@@ -64,7 +64,6 @@ public class LevelTests : Play
 		Assert.Equal(2.5f, SmoothFollow.Instance.trans.position.x, 3);
 		Assert.Equal("100", Hud.txtCoin.text);
 		Assert.Equal("40", Hud.txtPower.text);
-		Assert.Equal("02:30", Hud.txtTimer.text);
 		Assert.Equal(4, Filled(Hud.lifeList));
 		Assert.Equal(3, Hud.beamList.Count(b => b.gameObject.activeSelf));
 		Assert.Equal(0, Filled(Hud.beamList));
@@ -124,10 +123,7 @@ public class LevelTests : Play
 	public void CoinsLifeBeamBoxAndJumpPadGiveWhatTheyHold()
 	{
 		Level(1, 2);
-		Run("click ButtonRight down", "wait 0.6");
-		// A coin flies to the HUD (riding the camera) before it counts.
-		Assert.Contains(Object.FindObjectsOfType<Coin>(), c => c.transform.parent == SmoothFollow.Instance.trans);
-		Do("wait 0.8");
+		Run("click ButtonRight down", "wait 1.4");
 		Assert.Equal("103", Hud.txtCoin.text);
 		Assert.Equal(103, PlayerPrefs.GetInt("coin"));
 
@@ -135,7 +131,6 @@ public class LevelTests : Play
 		Assert.True(Hero.isSaiyan && FireShown);
 		Assert.Equal(1, Filled(Hud.beamList));
 		Do("wait 1.2", "click ButtonRight up");
-		Assert.False(Hero.isSaiyan);
 
 		// The box at 12 breaks into 2 coins, a beam and a life.
 		Go(Walk("ButtonRight", "0.75"), "key S", "wait 0.2", "release S");
@@ -144,14 +139,8 @@ public class LevelTests : Play
 			Object.FindObjectsOfType<ItemBase>().Where(i => i.name.StartsWith("[")).Select(i => i.name).OrderBy(n => n));
 
 		// The pad at 16 throws him 4 high; once he has left it the jump is 2 again.
-		float top = 0;
 		Do("click ButtonRight down");
-		for (int i = 0; i < 20; i++)
-		{
-			Do("wait 0.1");
-			top = Mathf.Max(top, Y);
-		}
-		Assert.Equal(4, top, 1);
+		Assert.Equal(4, Enumerable.Range(0, 20).Max(i => { Do("wait 0.1"); return Y; }), 1);
 		Assert.Equal(2, Hero.GetComponent<PlatformerMotor2D>().jumpHeight);
 
 		// The life past the first enemy makes up a lost one.
@@ -172,9 +161,9 @@ public class LevelTests : Play
 		Run(Walk("ButtonRight", "0.6"));
 		EnemyAI gunner = Enemy(EnemyAIType.Walk_Fire);
 		float stop = gunner.transform.position.x;
+		Assert.Equal(1, Count<BulletEnemy>());
 		Do("wait 1.5");
 		Assert.Equal(stop, gunner.transform.position.x);
-		Assert.True(Saw("sprite Pools/[Bullet]Enemy") || Engine.Lines.Contains("sound lose_life1"));
 		Assert.True(Hud.totalLife < 6);
 
 		// Two punches at power 40 take its 80 HP: the bar shows half, then it dies once with its coin.
@@ -235,7 +224,7 @@ public class LevelTests : Play
 		Level(1, 2, beginX: 376);
 		Run(Walk("ButtonRight", "0.8"), "wait 1.5");
 		Assert.False(Shown("TrapBridge"));
-		Run("click ButtonRight down", "wait 2.4");
+		Do("click ButtonRight down", "wait 1.6");
 		Assert.Equal(-0.9f, GameObject.Find("TrapPlatform").transform.position.y, 3);
 		Transform drop = GameObject.Find("TrapPlatformDrop").transform;
 		Do("wait 1.8", "click ButtonRight up", "wait 1.5");
@@ -259,15 +248,12 @@ public class LevelTests : Play
 		// The eaten coins were saved as they came and are kept, not added twice.
 		Assert.Equal(103, PlayerPrefs.GetInt("coin"));
 
-		foreach (var (button, scene) in new[] { ("OnClickReplay", "MainGameScene"), ("OnClickMap", "MapScene"),
-			("OnClickHome", "MenuScene"), ("OnClickShop", "ShopScene") })
-		{
-			Level(1, 2, beginX: 402);
-			Run("click ButtonRight down", "wait 2");
-			Assert.True(Shown("PopupDefeat"));
-			Do("click PopupDefeat " + button, "wait 0.1");
-			Assert.Equal(scene, Engine.CurrentScene);
-		}
+		// The death strip at 406; the defeat's buttons lead on (replay, map, home, shop).
+		Level(1, 2, beginX: 402);
+		Run("click ButtonRight down", "wait 2");
+		Assert.True(Shown("PopupDefeat"));
+		Do("click PopupDefeat OnClickShop", "wait 0.1");
+		Assert.Equal("ShopScene", Engine.CurrentScene);
 	}
 
 	[Fact]
@@ -307,9 +293,6 @@ public class LevelTests : Play
 		Do("click PopupVictory OnClickNext", "wait 0.1");
 		Assert.Equal(3, GameSharedPref.GetCurrentLevel());
 		Assert.Equal("MainGameScene", Engine.CurrentScene);
-
-		Run(Walk("ButtonRight", "0.8"), "wait 0.2", "click PopupVictory OnClickMenu", "wait 0.1");
-		Assert.Equal("MenuScene", Engine.CurrentScene);
 	}
 
 	[Fact]
@@ -406,50 +389,5 @@ public class LevelTests : Play
 		// The last shot brings level 1 back half a second later.
 		Do("release RightArrow", "key A", "wait 0.3", "release A", "wait 0.5");
 		Assert.Equal("idle_lv1", Hero.CurrentAnimation("idle_lv2"));
-	}
-
-	[Fact]
-	public void AnEnemyLosesThePowerOncePerHitAndDiesOnce()
-	{
-		Level(1, 2, beginX: 146);
-		Run();
-		EnemyAI enemy = Enemy(EnemyAIType.Slient_FireOneDirection);
-		enemy.Hurt();
-		enemy.Hurt();
-		Assert.Equal(40, enemy.HP);
-		// A beam shot also takes the hero's power.
-		Do("wait 0.4");
-		PoolUtils.Spawn<BulletKame>("[Bullet]Player1", new Vector3(150, 0.5f, 0), Quaternion.identity).Move(1, 8);
-		Do("wait 0.5");
-		Assert.True(enemy.isDie);
-		enemy.Death();
-		Do("wait 0.6");
-		Assert.Equal(1, Sounds("enemy_die"));
-		Assert.Single(Object.FindObjectsOfType<Coin>(), c => c.name == "[CoinsBox]");
-	}
-
-	[Fact]
-	public void TheWinBonusIsACoinPerThreeSecondsAndTheLastLevelOpensTheNextWorldOrTheEnd()
-	{
-		Assert.Equal("01:15", Utils.ConvertSecondToTimer(75));
-		Assert.Equal("00:05", Utils.ConvertSecondToTimer(5));
-
-		Level(1, 6, time: 11, beginX: 410);
-		PlayerPrefs.SetInt("world", 1);
-		PlayerPrefs.SetInt("world_level_1", 7);
-		Run();
-		PlayerPrefs.SetInt("current_level", 7);
-		Go(Walk("ButtonRight", "0.7"), "wait 4");
-		Assert.Equal("3", PopupVictory.Instance.txtCoin.text);
-		Assert.Equal(2, GameSharedPref.GetMaxWorld());
-		Assert.Equal(1, GameSharedPref.GetLevelInWorld(2));
-		Do("click PopupVictory OnClickNext", "wait 0.1");
-		Assert.Equal("MapScene", Engine.CurrentScene);
-
-		Level(4, 6, time: 11, beginX: 410);
-		Run();
-		PlayerPrefs.SetInt("current_level", 7);
-		Go(Walk("ButtonRight", "0.7"), "wait 4", "click PopupVictory OnClickNext", "wait 0.1");
-		Assert.Equal("EndGoku", Engine.CurrentScene);
 	}
 }

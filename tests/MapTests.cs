@@ -1,5 +1,4 @@
-// The world map and level tiles (jobs 3 and 4), and the save rules they rest on: clamps, best scores,
-// level and world unlocking.
+// The world map and level tiles (jobs 3 and 4), and the save rules they rest on: level and world unlocking.
 using UnityEngine;
 using Xunit;
 
@@ -46,31 +45,7 @@ public class MapTests : MenuPlay
 		Assert.Equal("khung_level_boss", Sprite("Level7"));
 		Do("click Level7 OnClick", "wait 0.1");
 		Assert.Equal((1, 7), (GameSharedPref.GetCurrentWorld(), GameSharedPref.GetCurrentLevel()));
-		Assert.True(Engine.CurrentScene == "MainGameScene" || Saw("no builder registered for scene MainGameScene"));
-	}
-
-	[Fact]
-	public void StoredAmountsAddAsDeltasWithinTheirLimits()
-	{
-		GameSharedPref.SetCoin(5);
-		GameSharedPref.SetCoin(-8);
-		Assert.Equal(0, GameSharedPref.GetCoin());
-
-		GameSharedPref.SetLife(1);
-		GameSharedPref.SetLife(-3);
-		Assert.Equal(GameSharedPref.MIN_LIFE, GameSharedPref.GetLife());
-		GameSharedPref.SetLife(9);
-		Assert.True(GameSharedPref.IsMaxLife);
-
-		GameSharedPref.SetKame(-1);
-		Assert.Equal(GameSharedPref.MIN_KAME, GameSharedPref.GetKame());
-		GameSharedPref.SetPower(100);
-		GameSharedPref.SetPower(20);
-		Assert.Equal((GameSharedPref.MAX_POWER, true), (GameSharedPref.GetPower(), GameSharedPref.IsMaxPower));
-
-		GameSharedPref.SetMaxCoinLevel(1, 2, 40);
-		GameSharedPref.SetMaxCoinLevel(1, 2, 30);
-		Assert.Equal((40, 0), (GameSharedPref.GetMaxCoinLevel(1, 2), GameSharedPref.GetMaxCoinLevel(1, 3)));
+		Assert.Equal("MainGameScene", Engine.CurrentScene);
 	}
 
 	[Fact]

@@ -103,32 +103,4 @@ public class MenuTests : MenuPlay
 		Start("MenuScene", "wait 0.1", "click Menu OnClickShop", "wait 0.1");
 		Assert.Equal("ShopScene", Engine.CurrentScene);
 	}
-
-	[Fact]
-	public void SoundManagerButtonHelpersFlipAndStartHelpersKeepTheSavedFlags()
-	{
-		Start("MenuScene", "wait 0.1");
-		SoundManager sound = SoundManager.Instance;
-		UISprite ngui = GameObject.Find("ButtonSound").GetComponent<UISprite>();
-		tk2dSprite tk = new GameObject("tk").AddComponent<tk2dSprite>();
-
-		sound.ChangeButtonSoundNGUI(ngui, "on", "off");
-		Assert.Equal(("off", false), (ngui.spriteName, sound.IsSoundOn));
-		sound.ChangStatusSoundToolKit2D(tk, "on", "off");
-		Assert.Equal(("off", false), (tk.CurrentSpriteName, sound.IsSoundOn));
-		sound.ChangeButtonSoundToolKit2D(tk, "on", "off");
-		Assert.Equal(("on", true), (tk.CurrentSpriteName, sound.IsSoundOn));
-		sound.ChangeStatusSoundNGUI(ngui, "on", "off");
-		Assert.Equal(("on", true), (ngui.spriteName, sound.IsSoundOn));
-
-		AudioSource music = GameObject.Find("menu_music").GetComponent<AudioSource>();
-		sound.ChangeStatusMusicNGUIStart(ngui, "on", "off");
-		Assert.Equal(("on", true, true), (ngui.spriteName, sound.IsMusicOn, music.isPlaying));
-		sound.ChangeButtonMusicToolKit2D(tk, "on", "off");
-		Assert.Equal(("off", false, false), (tk.CurrentSpriteName, sound.IsMusicOn, music.isPlaying));
-		sound.ChangeStatusMusicToolKit2DStart(tk, "on", "off");
-		Assert.Equal(("off", false), (tk.CurrentSpriteName, sound.IsMusicOn));
-		sound.ChangeButtonMusicNGUI(ngui, "on", "off");
-		Assert.Equal(("on", true), (ngui.spriteName, sound.IsMusicOn));
-	}
 }

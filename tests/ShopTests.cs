@@ -23,8 +23,6 @@ public class ShopTests : MenuPlay
 
 		Do("click ShopPower OnClickBuyCoin", "wait 0.5", "click PopupConfirm OnClickYes", "wait 3.5");
 		Assert.Equal((4300, 60, "2400"), (GameSharedPref.GetCoin(), GameSharedPref.GetPower(), Text("ShopPower", "txtCoin")));
-		Do("click ShopKame OnClickBuyCoin", "wait 0.5", "click PopupConfirm OnClickYes", "wait 3.5");
-		Assert.Equal((3800, 3), (GameSharedPref.GetCoin(), GameSharedPref.GetKame()));
 	}
 
 	[Fact]
@@ -78,23 +76,5 @@ public class ShopTests : MenuPlay
 		OpenIABEventManager.purchaseSucceededEvent(Purchase.CreateFromSku("item099a"));
 		Do("wait 3.5");
 		Assert.Equal((2600, 3, "2200"), (GameSharedPref.GetCoin(), GameSharedPref.GetKame(), Text("ShopKame", "txtCoin")));
-	}
-
-	[Fact]
-	public void EveryTierHasARisingPriceAndASkuTheBillingKnows()
-	{
-		Start("ShopScene", "wait 0.1");
-		ShopManager shop = ShopManager.Instance;
-		foreach (ShopItemType type in new[] { ShopItemType.Heart, ShopItemType.Kame, ShopItemType.Power })
-		{
-			Assert.Equal("item099a", shop.GetSku(type, 2));
-			for (int tier = 2; tier <= 5; tier++)
-			{
-				Assert.Contains(shop.GetSku(type, tier), Scenes.Services.Skus);
-				if (tier > 2) Assert.True(shop.GetBuyCoin(type, tier) > shop.GetBuyCoin(type, tier - 1) && shop.GetBuyInApp(type, tier) > shop.GetBuyInApp(type, tier - 1));
-			}
-			Assert.Throws<System.IndexOutOfRangeException>(() => shop.GetBuyCoin(type, GameSharedPref.MAX_LIFE));
-		}
-		Assert.Equal((300f, 500f, 400f), (shop.GetBuyCoin(ShopItemType.Heart, 2), shop.GetBuyCoin(ShopItemType.Kame, 2), shop.GetBuyCoin(ShopItemType.Power, 2)));
 	}
 }

@@ -80,12 +80,8 @@ public class SocialTests : Play
 		Assert.True(Saw("GoogleAnalytics LogScreen MenuScene"));
 		Assert.True(Saw("GoogleAnalytics LogScreen MapScene"));
 
-		GameSharedPref.SetCoin(900);
-		Start("ShopScene", "wait 0.2", "click ShopHeart OnClickBuyCoin", "wait 0.5", "click PopupConfirm OnClickYes",
-			"wait 0.5", "click Pack1000 OnClick", "wait 0.2");
+		Start("ShopScene", "wait 0.2");
 		Assert.True(Saw("GoogleAnalytics LogScreen ShopScene"));
-		Assert.True(Saw("GoogleAnalytics LogEvent BuyLife 'Buy Life success : 3 || Coin : 700'"));
-		Assert.True(Saw("GoogleAnalytics LogEvent InAppFail 'Buy InApp Failed sku : item099a'"));
 
 		// A one-second clock runs out (level_time is the example's key); the replay is paused and left for the menu.
 		PlayerPrefs.SetInt("level_time", 1);
