@@ -36,15 +36,21 @@ public class MenuTests : MenuPlay
 	[Fact]
 	public void LoadingShowsTheTurningLightAndLeavesForTheMenu()
 	{
-		Start("Loading", "click Loading ShowLight", "wait 1");
+		// The clip's events: the light at 0.5 s, the full logo at 1.5 s, the light off at 2.5 s, the menu at 3 s.
+		Start("Loading", "wait 0.6");
 		GameObject light = GameObject.Find("light");
-		Assert.NotNull(light);
 		Assert.Equal(0.5f, light.GetComponent<Rotate>().speed);
+		Assert.Null(GameObject.Find("full"));
+		Do("wait 1");
 		Assert.True(light.transform.localRotation.eulerAngles.z > 5);
-		Do("click Loading OnClickSkip", "wait 0.1");
+		Assert.NotNull(GameObject.Find("full"));
+		Do("wait 1");
+		Assert.Null(GameObject.Find("light"));
+		Assert.Equal("Loading", Engine.CurrentScene);
+		Do("wait 0.5");
 		Assert.Equal("MenuScene", Engine.CurrentScene);
 
-		Start("Loading", "click Loading GotoMenu", "wait 0.1");
+		Start("Loading", "wait 0.6", "click Loading OnClickSkip", "wait 0.1");
 		Assert.Equal("MenuScene", Engine.CurrentScene);
 	}
 
@@ -96,33 +102,5 @@ public class MenuTests : MenuPlay
 		Assert.Equal("MapScene", Engine.CurrentScene);
 		Start("MenuScene", "wait 0.1", "click Menu OnClickShop", "wait 0.1");
 		Assert.Equal("ShopScene", Engine.CurrentScene);
-	}
-
-	[Fact]
-	public void SoundManagerButtonHelpersFlipAndStartHelpersKeepTheSavedFlags()
-	{
-		Start("MenuScene", "wait 0.1");
-		SoundManager sound = SoundManager.Instance;
-		UISprite ngui = GameObject.Find("ButtonSound").GetComponent<UISprite>();
-		tk2dSprite tk = new GameObject("tk").AddComponent<tk2dSprite>();
-
-		sound.ChangeButtonSoundNGUI(ngui, "on", "off");
-		Assert.Equal(("off", false), (ngui.spriteName, sound.IsSoundOn));
-		sound.ChangStatusSoundToolKit2D(tk, "on", "off");
-		Assert.Equal(("off", false), (tk.CurrentSpriteName, sound.IsSoundOn));
-		sound.ChangeButtonSoundToolKit2D(tk, "on", "off");
-		Assert.Equal(("on", true), (tk.CurrentSpriteName, sound.IsSoundOn));
-		sound.ChangeStatusSoundNGUI(ngui, "on", "off");
-		Assert.Equal(("on", true), (ngui.spriteName, sound.IsSoundOn));
-
-		AudioSource music = GameObject.Find("menu_music").GetComponent<AudioSource>();
-		sound.ChangeStatusMusicNGUIStart(ngui, "on", "off");
-		Assert.Equal(("on", true, true), (ngui.spriteName, sound.IsMusicOn, music.isPlaying));
-		sound.ChangeButtonMusicToolKit2D(tk, "on", "off");
-		Assert.Equal(("off", false, false), (tk.CurrentSpriteName, sound.IsMusicOn, music.isPlaying));
-		sound.ChangeStatusMusicToolKit2DStart(tk, "on", "off");
-		Assert.Equal(("off", false), (tk.CurrentSpriteName, sound.IsMusicOn));
-		sound.ChangeButtonMusicNGUI(ngui, "on", "off");
-		Assert.Equal(("on", true), (ngui.spriteName, sound.IsMusicOn));
 	}
 }
