@@ -141,6 +141,19 @@ public class BossTests : Play
 	}
 
 	[Fact]
+	public void Boss4StopsWhenTheHeroDies()
+	{
+		Boss(4, 40);
+		PlayerPrefs.SetInt("life", 1);
+		Start("MainGameScene", "wait 4", "key RightArrow", "wait 3.6", "release RightArrow", "wait 1");
+		Assert.True(Shown("PopupDefeat"));
+		Vector3 at = BossAt();
+		Do("wait 6");
+		Assert.Equal(at, BossAt());
+		Assert.Empty(Object.FindObjectsOfType<BulletBase>());
+	}
+
+	[Fact]
 	public void BossAIDodgesBeamsSpawnsMinionsAndTheCheckPointWins()
 	{
 		Boss(5, 80);

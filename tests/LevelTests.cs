@@ -220,16 +220,65 @@ public class LevelTests : Play
 		Assert.True(wait.position.x > 32);
 		Assert.Equal(wait.position.x, X, 3);
 
-		// The bridge falls, the platform sinks, the drop platform falls with its box off.
+		// The bridge falls, the platform sinks.
 		Level(1, 2, beginX: 376);
 		Run(Walk("ButtonRight", "0.8"), "wait 1.5");
 		Assert.False(Shown("TrapBridge"));
 		Do("click ButtonRight down", "wait 1.6");
 		Assert.Equal(-0.9f, GameObject.Find("TrapPlatform").transform.position.y, 3);
+	}
+
+	[Fact]
+	public void TheDropPlatformFallsWithItsBoxOffThenStandsAgainInItsPlace()
+	{
+		Level(1, 2, beginX: 396);
+		Run("wait 2.9");
 		Transform drop = GameObject.Find("TrapPlatformDrop").transform;
-		Do("wait 1.8", "click ButtonRight up", "wait 1.5");
 		Assert.True(drop.position.y < -1);
 		Assert.False(drop.GetComponent<Collider2D>().enabled);
+		Do("wait 2.5");
+		Assert.Equal(new Vector3(396, -0.4f, 0), drop.position);
+		Assert.True(drop.GetComponent<Collider2D>().enabled);
+	}
+
+	[Fact]
+	public void ABoxsDropsLandOnTheGroundAndArePickedUpThere()
+	{
+		Level(1, 2, beginX: 11);
+		Run("key S", "wait 0.2", "release S", "wait 4");
+		ItemBase[] drops = Object.FindObjectsOfType<ItemBase>().Where(i => i.name.StartsWith("[")).ToArray();
+		Assert.Equal(4, drops.Length);
+		// Each rests with its box's bottom on the ground's top (y 0).
+		Assert.All(drops, d => Assert.Equal(0.3f, d.transform.position.y, 3));
+
+		// Past the jump pad and back: both coins and the beam.
+		Go(Walk("ButtonRight", "2"), "wait 1", Walk("ButtonLeft", "1.4"), "wait 1");
+		Assert.Equal(("102", 102), (Hud.txtCoin.text, PlayerPrefs.GetInt("coin")));
+		Assert.True(FireShown);
+	}
+
+	[Fact]
+	public void AWalkByPathEnemyWalksItsPathAndTurnsAtEachEnd()
+	{
+		Level(1, 2, beginX: 104);
+		Run("wait 3.4");
+		EnemyAI walker = Enemy(EnemyAIType.Walk_ByPath);
+		Assert.InRange(walker.transform.position.x, 108, 109);
+		Assert.True(walker.FlipFace);
+		Do("wait 3");
+		Assert.InRange(walker.transform.position.x, 110, 111);
+		Assert.False(walker.FlipFace);
+	}
+
+	[Fact]
+	public void AWalkForeverEnemyTurnsAtAWall()
+	{
+		// It starts right in its zone at 69; the wall is at 73.
+		Level(1, 2, beginX: 63);
+		Run("wait 2.5");
+		EnemyAI walker = Enemy(EnemyAIType.Walk_Forever);
+		Assert.InRange(walker.transform.position.x, 70, 72);
+		Assert.False(walker.FlipFace);
 	}
 
 	[Fact]

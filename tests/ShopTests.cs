@@ -71,10 +71,11 @@ public class ShopTests : MenuPlay
 		Assert.Equal(("2600", "Buy Success 2500 coins"), (Text("Shop", "txtCoin"), Text("panelPopup", "txtMessage")));
 		Assert.True(Saw("OpenIAB consumeProduct Purchase item199a"));
 
-		// An upgrade bought with money goes up one tier, coins untouched.
+		// An upgrade bought with money goes up one tier, coins untouched; the event names the SKU bought.
 		Do("click PopupConfirm OnClickYes", "click ShopKame OnClickBuyInApp");
 		OpenIABEventManager.purchaseSucceededEvent(Purchase.CreateFromSku("item099a"));
 		Do("wait 3.5");
 		Assert.Equal((2600, 3, "2200"), (GameSharedPref.GetCoin(), GameSharedPref.GetKame(), Text("ShopKame", "txtCoin")));
+		Assert.True(Saw("LogEvent InAppSuccess 'Buy InApp Success sku : item099a'"));
 	}
 }
