@@ -1,7 +1,7 @@
 // Stand-in for Unity's engine (Unity is not rebuilt): 2D physics without a solver. Bodies move by their velocity
 // under gravity; each fixed step the colliders' world boxes are tested pair by pair for trigger and collision
-// messages, and a dynamic body's solid box is pushed out of the solid boxes it overlaps (no friction, bounce,
-// mass or rotation); Linecast tests a segment against the boxes.
+// messages, and a dynamic body's solid box is pushed out of the solid boxes it overlaps and stops on what it lands
+// on (no bounce, mass or rotation); Linecast tests a segment against the boxes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
