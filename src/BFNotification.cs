@@ -38,7 +38,7 @@ public class BFNotification : MonoBehaviour
 		} else {
 			// Once showTime has passed it is destroyed, drawn one last frame fully off-screen at y
 			// = -notiH.
-			Destroy(FindObjectOfType<BFNotification>());
+			Destroy(this);
 		}
 		Rect rect = new Rect((Screen.width - notiW)/2, y, notiW, notiH);
 		GUI.DrawTexture(rect, tNotification);

@@ -257,9 +257,9 @@ public class Boss4 : EnemyBase {
 	
  	public void EndGame()
 	{
-		// KillAll(true) completes every running tween, including the pending move and shot
-		// callbacks.
-		DOTween.KillAll(true);
+		// KillAll kills every running tween without completing it, so the pending move and shot
+		// callbacks never run.
+		DOTween.KillAll();
 		StopAllCoroutines();
 		ControllerManager.Instance.EndLevel();
 	}

@@ -312,9 +312,9 @@ public class BossPicollo : EnemyBase
 
 	public void EndGame ()
 	{
-		// Passing true completes every running tween before killing it, which also ends the
-		// pending phase sequences.
-		DOTween.KillAll (true);
+		// Kills every running tween without completing it, so no pending phase move, shot or
+		// summon runs after the end.
+		DOTween.KillAll ();
 		StopAllCoroutines ();
 		ControllerManager.Instance.EndLevel ();
 	}

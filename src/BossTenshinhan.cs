@@ -324,9 +324,9 @@ public class BossTenshinhan : EnemyBase
 
     public void EndGame()
     {
-        // KillAll(true) completes every tween, which fires any pending callbacks. This stops the
-        // attack loop and the hurt timer.
-        DOTween.KillAll(true);
+        // KillAll kills every tween without completing it, so no pending callback fires. This
+        // stops the attack loop and the hurt timer.
+        DOTween.KillAll();
         StopAllCoroutines();
         SingletonGame<ControllerManager>.Instance.EndLevel();
     }

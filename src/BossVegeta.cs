@@ -298,7 +298,7 @@ public class BossVegeta : EnemyBase
 		
 		Vector3 [] paths = new Vector3 []{enemyTrans.position,GetTempStand().position};
 
-		FireBoss.SetActive(true);
+		FireBoss.SetActive(false);
 
 		enemyTrans.DOPath(paths,0.5f,PathType.Linear,PathMode.Ignore,10,Color.green).SetDelay(1f).SetEase(Ease.Linear).OnComplete(()=>{
 			SmoothFollow.Instance.ShakeCamera(0.5f);
@@ -421,7 +421,7 @@ public class BossVegeta : EnemyBase
 	public void EndGame(){
 		// Stops the phase chain and all pending shots. StopAllCoroutines ends beam spawning and
 		// facing.
-		DOTween.KillAll(true);
+		DOTween.KillAll();
 		StopAllCoroutines();
 		ControllerManager.Instance.EndLevel();
 	}

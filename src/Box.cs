@@ -9,14 +9,18 @@ public class Box : ItemBase {
 	public int rewardCoin;
 	public int rewardBeam;
 	public int rewardLife;
+	private bool broken;
 
 	/// <summary>
 	/// Breaks the box: sound, dust, four flying shards, the reward drops, then the box is
-	/// destroyed.
+	/// destroyed. It breaks once, even when two hits arrive before the destroy.
 	/// </summary>
 	public void Action () {
+		if (broken)
+			return;
+		broken = true;
 		SoundManager.Instance.PlaySound("break");
-		PoolUtils.Spawn("[Effect]Dust" + Random.Range(1, 2), itemTrans.position, Quaternion.identity);
+		PoolUtils.Spawn("[Effect]Dust" + Random.Range(1, 3), itemTrans.position, Quaternion.identity);
 		for(int i = 0; i < 4; i++){
 			// Shards are rotated 0, 30, 60 and 90 degrees, and each goes back to the pool after 2
 			// seconds.

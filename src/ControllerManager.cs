@@ -353,7 +353,7 @@ public class ControllerManager : SingletonGame<ControllerManager> {
 
     /// <summary>
     /// At zero or below the hero dies, but the HUD is still refreshed. A gain past the saved
-    /// maximum is clamped, and then the redraw and callback are skipped.
+    /// maximum is clamped and redrawn, and then the callback is skipped.
     /// </summary>
     public void UpdateLife (int life, Action callback = null) {
         this.totalLife += life;
@@ -362,6 +362,7 @@ public class ControllerManager : SingletonGame<ControllerManager> {
         }
         if (totalLife > GameSharedPref.GetLife()) {
             totalLife = GameSharedPref.GetLife();
+            ShowLife ();
         } else {
             ShowLife ();
             if (callback != null) {
@@ -384,6 +385,7 @@ public class ControllerManager : SingletonGame<ControllerManager> {
 
         if (totalKame > GameSharedPref.GetKame()) {
             totalKame = GameSharedPref.GetKame();
+            ShowBeam ();
         } else {
             ShowBeam ();
             if (callback != null) {

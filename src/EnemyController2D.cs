@@ -56,6 +56,13 @@ public class EnemyController2D : MonoBehaviour
 		
 		if (_motor.motorState == PlatformerMotor2D.MotorState.FreedomState)
 		{
+			// The one-way platform settings are saved on entering, for FreedomStateRestore.
+			if (_restored)
+			{
+				_restored = false;
+				_enableOneWayPlatforms = _motor.enableOneWayPlatforms;
+				_oneWayPlatformsAreWalls = _motor.oneWayPlatformsAreWalls;
+			}
 			// In FreedomState the motor takes player input axes instead of AI flags.
 			_motor.normalizedXMovement = Input.GetAxis("Horizontal");
 			_motor.normalizedYMovement = Input.GetAxis("Vertical");

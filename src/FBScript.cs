@@ -70,6 +70,7 @@ public class FBScript : MonoBehaviour
 	void Update()
 	{
 		if (Input.GetKey(KeyCode.Escape)) {
+			Destroy(tScreenShot);
 			DestroySelf();
 		}
 	}
@@ -96,6 +97,7 @@ public class FBScript : MonoBehaviour
 		GUI.DrawTexture(rectBg, tBg);
 		GUI.DrawTexture(rectClose, tClose);
 		if (GUI.Button(rectClose, string.Empty, bStyle)) {
+			Destroy(tScreenShot);
 			DestroySelf();
 		}
 	

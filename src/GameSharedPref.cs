@@ -147,7 +147,7 @@ public class GameSharedPref {
 	
 	/// <summary>
 	/// Unlocks the level after the one just cleared, unless that level is behind the unlocked one.
-	/// Clearing 7 keeps 7 and may open the next world, up to world 4.
+	/// Clearing 7 keeps 7 and may open the next world, up to world 4, unless it is open already.
 	/// </summary>
 	public static void SetNextLevel(int level) {
 		var lev = GetLevelInWorld (GetCurrentWorld ());
@@ -155,7 +155,7 @@ public class GameSharedPref {
 			int tmp = level + 1;
 			if (tmp > 7) {
 				if (GetMaxWorld() < 4) {
-					if (GetCurrentWorld() + 1 <= 4) 
+					if (GetCurrentWorld() + 1 <= 4 && GetCurrentWorld() + 1 > GetMaxWorld()) 
 						SetMaxWorld(GetCurrentWorld() + 1);
 				}
 			}

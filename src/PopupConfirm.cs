@@ -45,10 +45,10 @@ public class PopupConfirm : SingletonGame<PopupConfirm> {
 		tweenPosition.PlayReverse ();
 
 		// The backdrop turns off only after the slide-out tween's duration, so it stays up while
-		// the panel leaves.
+		// the panel leaves; the wait runs in real time, so it also ends while the game is paused.
 		DOTween.Sequence ().AppendInterval(tweenPosition.duration).AppendCallback (() => {
 			fade.SetActive(false);
-		});
+		}).SetUpdate(true);
 	}
 
 	public void OnClickYes() {

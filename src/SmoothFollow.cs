@@ -88,8 +88,8 @@ public class SmoothFollow : SingletonGame<SmoothFollow>
 	}	
 
 	public void SetTarget(Transform target){
-		// Snaps onto the target first so the camera doesn't sweep across the level.
-		trans.position = target.position;
+		// Snaps onto the target's goal first so the camera doesn't sweep across the level.
+		trans.position = target.position - cameraOffset;
 		this.target = target.transform;
 	}
 

@@ -101,12 +101,12 @@ public class Songoku : CharacterBase {
     }
 
     /// <summary>
-    /// Ignored during the transform, during the post-hit grace period, and after reaching the
-    /// checkpoint. The life is taken after the coroutines start, so if this hit reaches zero lives,
-    /// Death runs while EndHurt is still pending.
+    /// Ignored during the transform, during the post-hit grace period, after death and after
+    /// reaching the checkpoint. The life is taken after the coroutines start, so if this hit
+    /// reaches zero lives, Death runs while EndHurt is still pending.
     /// </summary>
     public void Hurt () {
-        if (isSaiyan || isHurt || IsWin) {
+        if (isSaiyan || isHurt || IsWin || isDie) {
             return;
         }
 
@@ -130,7 +130,9 @@ public class Songoku : CharacterBase {
     private IEnumerator EndHurt () {
         yield return new WaitForSeconds (1f);
 
-        SetAnimationName (CurrentAnimation (idleAnimation));
+        if (!isDie) {
+            SetAnimationName (CurrentAnimation (idleAnimation));
+        }
 
         isHurt = false;
         meshRenderer.enabled = true;

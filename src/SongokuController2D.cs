@@ -78,6 +78,7 @@ public class SongokuController2D : MonoBehaviour
 
 		//freedom state override :)
 		if( _motor.motorState == PlatformerMotor2D.MotorState.FreedomState ) {
+			FreedomStateSave(_motor);
 			// 360 degree movement!
 			_motor.normalizedXMovement = Input.GetAxis( "Horizontal" );
 			_motor.normalizedYMovement = Input.GetAxis( "Vertical" );

@@ -77,10 +77,8 @@ public class UIMainManager : Torronor.SingletonGame<UIMainManager>
 	}
         public void ShowPopupFinishBoss(int numberStar)
         {
-                // The stored reward flag for this star count is cleared before it is checked. If
-                // the check still passes, the normal victory popup is shown in place of the boss
-                // one.
-                PlayerPrefs.DeleteKey("re_kill_boss"+numberStar);
+                // Once the reward flag for this star count is stored, the normal victory popup is
+                // shown in place of the boss one.
                 if(GameSharedPref.IsRecieveKillBoss(numberStar))
                 {
                         ShowPopupVictory();

@@ -97,6 +97,18 @@ public class AdsTests : Play, IDisposable
 		Assert.True(Saw("Quit"));
 	}
 
+	[Fact]
+	public void ABigImageThatFailedIsFetchedAgainWhenTheAdComesBack()
+	{
+		Serve("getActiveGame", Config(2, "order"), "getAllAds",
+			J("{'status':true,'data':[{'_id':'ad1','smallImageUrl':'{base}/small.png','bigImageUrl':'{base}/big.png','url':'{base}/store/ad1'}]}"));
+		Start("MenuScene", "wait 1");
+		Assert.Equal("none", Shown("ItemAdBig"));
+		File.Copy(Path.Combine(folder, "small.png"), Path.Combine(folder, "big.png"));
+		Do("wait 2");
+		Assert.Equal(2, GameObject.Find("ItemAdBig").GetComponent<UITexture>().mainTexture.width);
+	}
+
 	[Theory]
 	[InlineData(2, false)]
 	[InlineData(3, true)]

@@ -181,6 +181,41 @@ public class BossTests : Play
 	}
 
 	[Fact]
+	public void WinningAnEarlierWorldsBossAgainKeepsTheWorldsOpenedSince()
+	{
+		Boss(1, 40);
+		PlayerPrefs.SetInt("world", 3);
+		PlayerPrefs.SetInt("world_level_1", 7);
+		PlayerPrefs.SetInt("world_level_2", 7);
+		PlayerPrefs.SetInt("world_level_3", 4);
+		Start("MainGameScene", "wait 0.1");
+		Lift();
+		ControllerManager.Instance.Win();
+		Do("wait 8");
+		Assert.Equal((3, 7, 4), (GameSharedPref.GetMaxWorld(), GameSharedPref.GetLevelInWorld(2), GameSharedPref.GetLevelInWorld(3)));
+	}
+
+	/// <summary>Killed by a punch while its next stage waits: it stays where it died and shoots no more.</summary>
+	[Theory]
+	[InlineData(1, 2f)]
+	[InlineData(2, 2f)]
+	[InlineData(3, 6f)]
+	[InlineData(4, 5f)]
+	public void ABossKilledBeforeItsNextStageStaysWhereItDied(int world, float at)
+	{
+		Boss(world, 120);
+		Start("MainGameScene", "wait " + at);
+		Boss().HP = 1;
+		Vector3 where = BossAt();
+		ControllerManager.GetSongoku().transform.position = where - new Vector3(1, 0, 0);
+		Do(Punch());
+		Assert.True(Boss().HP <= 0);
+		Do("wait 1");
+		Assert.Equal(where, BossAt());
+		Assert.Empty(Object.FindObjectsOfType<BulletBoss>());
+	}
+
+	[Fact]
 	public void BarShowsTheFractionLeftUnclamped()
 	{
 		Boss(1, 40);
@@ -198,8 +233,17 @@ public class BossTests : Play
 		Boss(1, 40);
 		Start("MainGameScene", "wait 0.1");
 		Lift();
+		// The flag stored by an earlier kill skips the popup: victory at once.
 		PlayerPrefs.SetInt("re_kill_boss3", 1);
-		UIMainManager.Instance.ShowPopupFinishBoss(3); // a flag left from before does not skip it
+		UIMainManager.Instance.ShowPopupFinishBoss(3);
+		Assert.True(Shown("PopupVictory"));
+		Assert.False(Shown("PopupFinishBoss"));
+		Assert.Equal(1, PlayerPrefs.GetInt("re_kill_boss3"));
+
+		Start("MainGameScene", "wait 0.1");
+		Lift();
+		PlayerPrefs.DeleteKey("re_kill_boss3");
+		UIMainManager.Instance.ShowPopupFinishBoss(3);
 		PopupFinishBoss popup = PopupFinishBoss.Instance;
 		Assert.Equal(new[] { true, true, true, false, false }, popup.stars.Select(s => s.activeSelf));
 		// Earlier stars lose their tweens and show fully; the last one keeps them.

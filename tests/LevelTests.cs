@@ -365,7 +365,11 @@ public class LevelTests : Play
 		Do("click ButtonPause", "wait 0.5", "click PopupSettings OnClickReplay", "wait 0.5");
 		Assert.Equal("Are you sure to restart level?", PopupConfirm.Instance.txtMessage.text);
 		Assert.Equal(0, Time.timeScale);
-		Do("click PopupConfirm OnClickYes", "wait 0.1");
+		// No keeps the pause, and the backdrop leaves with the popup.
+		Do("click PopupConfirm OnClickNo", "wait 1");
+		Assert.False(PopupConfirm.Instance.fade.activeSelf);
+		Assert.Equal(0, Time.timeScale);
+		Do("click PopupSettings OnClickReplay", "wait 0.5", "click PopupConfirm OnClickYes", "wait 0.1");
 		Assert.Equal(1, Time.timeScale);
 		Assert.Equal(150, LevelManager.Instance.time);
 		foreach (var (button, scene) in new[] { ("OnClickMenu", "MenuScene"), ("OnClickMap", "MapScene") })

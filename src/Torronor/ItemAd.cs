@@ -201,8 +201,9 @@ namespace Torronor
 					texture.mainTexture = www.texture;
 				}
 				
-				// Unlike the small image, the texture is stored even when the download failed.
-				gameAd.textureAdFull = www.texture;
+				// Unlike the small image, a failed download stores nothing, so it is tried again.
+				if (www.error == null)
+					gameAd.textureAdFull = www.texture;
 			}
 		}
 	}

@@ -68,7 +68,7 @@ namespace Torronor
 			
 			Shader shader = Shader.Find("Unlit/Transparent Colored");
 		
-			if(shader != null)
+			if(shader != null && www.error == null)
 			{
 				icon.mainTexture = www.texture;
 			}

@@ -39,13 +39,14 @@ namespace Torronor {
 		}
 
 		/// <summary>
-		/// Destroys the whole GameObject of the second instance found, so only one is kept.
+		/// Destroys the whole GameObject of a second instance that is not Instance, so only one is
+		/// kept.
 		/// </summary>
 		public virtual void Awake() {
 				T[] listO = FindObjectsOfType< T >() as T[];
-				if (listO.Length > 1)
+				if (listO.Length > 1 && Instance != this)
 			        {
-			            Destroy(listO[1].gameObject);
+			            Destroy(gameObject);
 			        }
 		}
 		

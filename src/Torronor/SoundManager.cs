@@ -67,6 +67,10 @@ namespace Torronor
 
             // Clips match by asset name; SingleOrDefault throws if two clips share a name.
             var clipMusic = musics.SingleOrDefault(d => d.name == musicName);
+            if(clipMusic == null)
+            {
+                return;
+            }
 
 			if(musicList.Count > 0 && isReload == false)
             {

@@ -24,10 +24,10 @@ namespace DG.Tweening
 			return t;
 		}
 
-		internal static void Advance(DOTweenUpdater from, float dt)
+		internal static void Advance(DOTweenUpdater from, float dt, float unscaledDt)
 		{
 			if (from != (object)updater) return;
-			foreach (Tween t in active.ToArray()) t.Update(dt);
+			foreach (Tween t in active.ToArray()) t.Update(t.independent ? unscaledDt : dt);
 			active.RemoveAll(t => t.killed);
 		}
 
@@ -56,10 +56,10 @@ namespace DG.Tweening
 		}
 	}
 
-	/// <summary>The hidden object whose Update advances every tween by the scaled frame time.</summary>
+	/// <summary>The hidden object whose Update advances every tween by the scaled (or unscaled) frame time.</summary>
 	public class DOTweenUpdater : MonoBehaviour
 	{
-		void Update() { DOTween.Advance(this, Time.deltaTime); }
+		void Update() { DOTween.Advance(this, Time.deltaTime, Time.unscaledDeltaTime); }
 	}
 
 	public static class TweenExtensions
@@ -88,6 +88,7 @@ namespace DG.Tweening
 		public static T SetEase<T>(this T t, Ease ease) where T : Tween { return t; }
 		public static T SetEase<T>(this T t, AnimationCurve curve) where T : Tween { return t; }
 		public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween { t.relative = isRelative; return t; }
+		public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.independent = isIndependentUpdate; return t; }
 
 		public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
 		{

@@ -1,5 +1,6 @@
 // Stand-in for DOTween's tweens (DG.Tweening.Tween, Tweener, Sequence), not the real library: a tween waits
-// its delay, then plays its loops (Restart or Yoyo, -1 = forever) over Time.deltaTime; easing is linear.
+// its delay, then plays its loops (Restart or Yoyo, -1 = forever) over Time.deltaTime (unscaled time after
+// SetUpdate(true)); easing is linear.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -19,7 +20,7 @@ namespace DG.Tweening
 		internal float delay, duration, waited, loopTime;
 		internal int loops = 1, doneLoops;
 		internal LoopType loopType;
-		internal bool relative, playing = true, started, complete, killed;
+		internal bool relative, playing = true, started, complete, killed, independent;
 		internal Sequence parent;
 		internal TweenCallback onStart, onStepComplete, onComplete;
 

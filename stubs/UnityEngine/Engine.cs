@@ -322,6 +322,7 @@ namespace UnityEngine
 		internal static void QueueDestroy(Object o)
 		{
 			if (!o || o is Transform) return;
+			if (!(o is GameObject) && !(o is Component)) { o.destroyed = true; return; }
 			var go = o as GameObject ?? ((Component)o).go;
 			if (!go.asset) destroyQueue.Add(o);
 		}
