@@ -15,7 +15,7 @@ public class Beam : ItemBase
 
 	public override void OnTriggerEnter2D(Collider2D col)
 	{
-		if (col.CompareTag("Player"))
+		if (col.CompareTag(Tags.PLAYER))
 		{
 			// Only transforms when not already Saiyan.
 			if (!ControllerManager.GetSongoku().IsSaiyan()) {

@@ -242,12 +242,12 @@ public class Boss4 : EnemyBase {
 
 	public override void OnTriggerEnter2D (Collider2D col)
 	{
-		if(col.CompareTag("BoxFighting"))
+		if(col.CompareTag(Tags.BOX_FIGHTING))
 		{
 			PoolUtils.Spawn("[Effect]Fire2", new Vector3(enemyTrans.position.x, enemyTrans.position.y + collider2D.size.y / 2), Quaternion.identity);
 			Hurt();
 		}
-		else if(col.CompareTag("BulletPlayer"))
+		else if(col.CompareTag(Tags.BULLET_PLAYER))
 		{		
 			PoolUtils.Spawn("[Effect]Fire2", new Vector3(enemyTrans.position.x, enemyTrans.position.y + collider2D.size.y / 2), Quaternion.identity);
 			PoolUtils.Despawn(col.transform);

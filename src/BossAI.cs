@@ -300,11 +300,11 @@ public class BossAI : EnemyBase {
 	
 	public override void OnTriggerEnter2D (Collider2D col)
 	{
-		if(col.CompareTag("BoxFighting"))
+		if(col.CompareTag(Tags.BOX_FIGHTING))
 		{
 			Hurt();
 		}
-		else if(col.CompareTag("BulletPlayer"))
+		else if(col.CompareTag(Tags.BULLET_PLAYER))
 		{					
 			PoolUtils.Despawn(col.transform);
 			Hurt();

@@ -62,7 +62,7 @@ public class Box : ItemBase {
 	}
 	public override void OnTriggerEnter2D (Collider2D col)
 	{
-		if(col.CompareTag("BoxFighting") || col.CompareTag("BulletPlayer")){
+		if(col.CompareTag(Tags.BOX_FIGHTING) || col.CompareTag(Tags.BULLET_PLAYER)){
 			SingletonGame<SmoothFollow>.Instance.ShakeCamera(0.15f);
 			// Check là đạn - nếu là đạn thì xem đó là bullet xem đạn đó có destroy đc ko ( Một số đạn ko đc destroy khi va chạm = box)
 			Action();

@@ -86,7 +86,7 @@ public class BulletBase : MonoBehaviour
 
 	public virtual void OnCollisionEnter2D(Collision2D col)
 	{
-		if(col.collider.CompareTag("Untagged")|| col.collider.CompareTag("AreaDeath"))
+		if(col.collider.CompareTag(Tags.UNTAGGED)|| col.collider.CompareTag(Tags.AREA_DEATH))
 		{
 			PoolUtils.Spawn("[Effect]Dust2", bulletTrans.position, Quaternion.identity);
 			DestroyBullet();
@@ -95,9 +95,9 @@ public class BulletBase : MonoBehaviour
 
 	public virtual void OnTriggerEnter2D (Collider2D col)  
 	{
-		if(col.CompareTag("Untagged") ||
-			col.CompareTag("BulletPlayer") ||
-			col.CompareTag("AreaDeath"))
+		if(col.CompareTag(Tags.UNTAGGED) ||
+			col.CompareTag(Tags.BULLET_PLAYER) ||
+			col.CompareTag(Tags.AREA_DEATH))
 		{
 			DestroyBullet();
 		}

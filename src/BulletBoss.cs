@@ -78,7 +78,7 @@ public class BulletBoss : BulletBase
 	public override void OnTriggerEnter2D(Collider2D col)
 	{
 		// Only untagged colliders stop it; unlike the base, player bullets pass through.
-		if(col.CompareTag("Untagged"))
+		if(col.CompareTag(Tags.UNTAGGED))
 		{
 			PoolUtils.Spawn(Constants.ExplosionArrs[Random.Range(0, Constants.ExplosionArrs.Length)], bulletTrans.position, Quaternion.identity);
 			DestroyBullet();

@@ -15,7 +15,7 @@ public class Coin : ItemBase
 
 	public override void OnTriggerEnter2D(Collider2D col)
 	{
-		if (col.CompareTag("Player"))
+		if (col.CompareTag(Tags.PLAYER))
 		{
 			SoundManager.Instance.PlaySound("eat_coin");
 			// The coin is parented first so the local-space tween below moves relative to the

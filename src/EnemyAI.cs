@@ -344,19 +344,19 @@ public class EnemyAI : EnemyBase
     public override void OnTriggerEnter2D(Collider2D col)
     {
         //WalkForever, khi vào vùng target sẽ lặp liên tục
-        if (col.CompareTag("GameController"))
+        if (col.CompareTag(Tags.GAME_CONTROLLER))
         {
             if (aiType == EnemyAIType.Walk_Forever)
                 WalkForever();
         }
-        else if (col.CompareTag("BoxFighting"))
+        else if (col.CompareTag(Tags.BOX_FIGHTING))
         {
             // The effect spawns at half the collider height above the enemy's pivot.
             PoolUtils.Spawn("[Effect]Dust2", new Vector3(enemyTrans.position.x, enemyTrans.position.y + collider2D.size.y / 2),
                 Quaternion.identity);
             Hurt();
         }
-        else if(col.CompareTag("BulletPlayer"))
+        else if(col.CompareTag(Tags.BULLET_PLAYER))
         {
             PoolUtils.Spawn("[Effect]Dust1", new Vector3(enemyTrans.position.x, enemyTrans.position.y + collider2D.size.y / 2),
                 Quaternion.identity);
@@ -367,7 +367,7 @@ public class EnemyAI : EnemyBase
             // The player bullet is removed after damage, so it cannot hit a second enemy.
             col.GetComponent<BulletKame>().DestroyBullet();
         }
-        else if (col.CompareTag("AreaDeath"))
+        else if (col.CompareTag(Tags.AREA_DEATH))
         {
             // Falling into a death area removes the enemy without sound or reward.
             Destroy(gameObject);

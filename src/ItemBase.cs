@@ -27,7 +27,7 @@ public class ItemBase : MonoBehaviour
 
 	public virtual void OnTriggerEnter2D(Collider2D col)
 	{
-		if (col.CompareTag("AreaDeath")) {
+		if (col.CompareTag(Tags.AREA_DEATH)) {
 			Destroy(gameObject);
 		}
 	}

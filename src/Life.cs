@@ -15,7 +15,7 @@ public class Life : ItemBase
 
 	public override void OnTriggerEnter2D(Collider2D col)
 	{
-		if (col.CompareTag("Player"))
+		if (col.CompareTag(Tags.PLAYER))
 		{
 			// Sound, effect and destroy run only inside UpdateLife's callback.
 			ControllerManager.Instance.UpdateLife(1, () =>

@@ -61,7 +61,7 @@ public class PlatformMove : ItemBase {
 	/// </summary>
 	public override void OnTriggerEnter2D (Collider2D col)
 	{
-		if(col.CompareTag("Player")){
+		if(col.CompareTag(Tags.PLAYER)){
 			if(type == PlatformMoveType.AutoMove){
 				seqIdle.Pause();
 			} 
@@ -69,7 +69,7 @@ public class PlatformMove : ItemBase {
 	}
 	public override void OnTriggerExit2D (Collider2D col)
 	{
-		if(col.CompareTag("Player")){
+		if(col.CompareTag(Tags.PLAYER)){
 			if(type == PlatformMoveType.AutoMove){
 				seqIdle.Play();
 			}

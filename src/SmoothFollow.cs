@@ -40,7 +40,7 @@ public class SmoothFollow : SingletonGame<SmoothFollow>
 	void Awake ()
 	{
 		// An object tagged CameraPoint with a BoxCollider2D must exist at Awake.
-		cameraLimit = GameObject.FindGameObjectWithTag("CameraPoint").transform;
+		cameraLimit = GameObject.FindGameObjectWithTag(Tags.CAMERA_POINT).transform;
 		trans = gameObject.transform;
 		camera = GetComponent<tk2dCamera>();
 

@@ -305,14 +305,14 @@ public class Songoku : CharacterBase {
     #region Collider
 
     public override void OnCollisionEnter2D (Collision2D col) {
-        if (col.collider.CompareTag ("BulletEnemy")) {
+        if (col.collider.CompareTag (Tags.BULLET_ENEMY)) {
             col.collider.GetComponent<BulletEnemy> ().DestroyBullet ();
         }
     }
 
     public override void OnTriggerEnter2D (Collider2D col) {
 
-        if (col.CompareTag ("BulletEnemy")) {
+        if (col.CompareTag (Tags.BULLET_ENEMY)) {
             // The effect and bullet removal are skipped during the grace period. Hurt is still
             // called, and it ignores the hit itself.
             if (!isHurt) {
@@ -326,14 +326,14 @@ public class Songoku : CharacterBase {
             }
 
             Hurt ();
-        } else if (col.CompareTag ("Enemy")) {
+        } else if (col.CompareTag (Tags.ENEMY)) {
             if (col.GetComponent (typeof (EnemyAI))) {
                 EnemyAI enemyAI = col.GetComponent<EnemyAI> ();
                 if (!enemyAI.isDie) {
                     Hurt ();
                 }
             }
-        } else if (col.CompareTag ("BulletFighting")) {
+        } else if (col.CompareTag (Tags.BULLET_FIGHTING)) {
             // Melee boxes count only when parented to an EnemyAI, or when they carry BossAI
             // themselves.
             if (col.transform.parent != null && col.transform.parent.GetComponent (typeof (EnemyAI))) {
@@ -341,12 +341,12 @@ public class Songoku : CharacterBase {
             } else if (col.GetComponent (typeof (BossAI))) {
                 Hurt ();
             }
-        } else if (col.CompareTag ("Trap")) {
+        } else if (col.CompareTag (Tags.TRAP)) {
             Hurt ();
-        } else if (col.CompareTag ("CheckPoint")) {
+        } else if (col.CompareTag (Tags.CHECK_POINT)) {
             col.GetComponent<CheckPoint> ().Action ();
             IsWin = true;
-        } else if (col.CompareTag ("AreaDeath")) {
+        } else if (col.CompareTag (Tags.AREA_DEATH)) {
             Death ();
         }
     }
@@ -429,7 +429,7 @@ public class Songoku : CharacterBase {
         // so the hero rides along. Any other ground clears the parent.
         posOneWay.y = characterTrans.position.y - 0.4f;
         RaycastHit2D posUnderGround = Physics2D.Linecast (characterTrans.position, posOneWay, layerCollidePlatformMove);
-        if (posUnderGround && posUnderGround.collider != null && posUnderGround.collider.CompareTag ("OneWay")) {
+        if (posUnderGround && posUnderGround.collider != null && posUnderGround.collider.CompareTag (Tags.ONEWAY)) {
             SetParent (posUnderGround.transform);
         } else {
             SetParent (null);

@@ -5,7 +5,7 @@ public class SongokuBoundingBox : MonoBehaviour
 	private void OnTriggerEnter2D(Collider2D col)
 	{
 		// EnemyAI is checked first and BossAI only without it. Enemies with neither are ignored.
-		if (col.CompareTag("Enemy"))
+		if (col.CompareTag(Tags.ENEMY))
 		{
 			if (col.GetComponent(typeof(EnemyAI)))
 			{

@@ -26,7 +26,7 @@ public class Supporter : CharacterBase {
 	/// </summary>
 	public override void OnTriggerEnter2D (Collider2D col)
 	{
-		if(col.CompareTag("Player")){
+		if(col.CompareTag(Tags.PLAYER)){
 			if(sType == SupporterEnum.Turle){
 				SoundManager.Instance.PlaySound("kame");
 
@@ -47,7 +47,7 @@ public class Supporter : CharacterBase {
 	/// </summary>
 	public override void OnTriggerExit2D (Collider2D col)
 	{
-		if(col.CompareTag("Player")){
+		if(col.CompareTag(Tags.PLAYER)){
 			SetAnimationName(idle);
 			SingletonGame<PanelHelp>.Instance.Hide();
 			if(characterTrans.position.x > ControllerManager.GetSongoku().transform.position.x){

@@ -4,7 +4,7 @@ public class TableHelp : MonoBase {
 	public string message;
 
 	public override void OnTriggerEnter2D(Collider2D col){
-		if (col.CompareTag ("Player")) {
+		if (col.CompareTag (Tags.PLAYER)) {
 			TableHelp mess = col.GetComponent<TableHelp> ();
 			// Each help sign passes its own message; the panel is shared, so only one text is
 			// shown at a time.
@@ -13,7 +13,7 @@ public class TableHelp : MonoBase {
 	}
 
 	public override void OnTriggerExit2D(Collider2D col){
-		if (col.CompareTag ("Player")) {
+		if (col.CompareTag (Tags.PLAYER)) {
 			PanelHelp.Instance.Hide ();
 		}
 	}

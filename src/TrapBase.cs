@@ -21,13 +21,13 @@ public class TrapBase : MonoBehaviour {
 	/// Any trap that touches an AreaDeath object, by collision or trigger, is destroyed.
 	/// </summary>
 	public virtual void OnCollisionEnter2D(Collision2D col){
-		if(col.collider.CompareTag("AreaDeath")){
+		if(col.collider.CompareTag(Tags.AREA_DEATH)){
 			Destroy(gameObject);
 		}
 	}
 
 	public virtual void OnTriggerEnter2D(Collider2D col){
-		if(col.CompareTag("AreaDeath")){
+		if(col.CompareTag(Tags.AREA_DEATH)){
 			Destroy(gameObject);
 		}
 	}

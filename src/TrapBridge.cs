@@ -16,7 +16,7 @@ public class TrapBridge : TrapBase {
 
 	public override void OnTriggerEnter2D(Collider2D col){
 		// Nếu đối tượng va chạm có tag là player
-		if(col.CompareTag("Player") && !isDrop){ 
+		if(col.CompareTag(Tags.PLAYER) && !isDrop){ 
 			// The drop only fires if the player stays on the bridge for timeDrop seconds; leaving
 			// earlier kills this sequence.
 			seq = DG.Tweening.DOTween.Sequence ();
@@ -28,7 +28,7 @@ public class TrapBridge : TrapBase {
 
 	public override void OnTriggerExit2D(Collider2D col){
 		// Nếu đối tượng va chạm có tag là player
-		if(col.CompareTag("Player") && !isDrop){
+		if(col.CompareTag(Tags.PLAYER) && !isDrop){
 			DG.Tweening.TweenExtensions.Kill (seq);
 		}
 	}

@@ -5,7 +5,7 @@ public class TrapPlatform : TrapBase {
 	private bool isDown;
 
 	public override void OnTriggerEnter2D(Collider2D col){
-		if (col.CompareTag ("Player")) {
+		if (col.CompareTag (Tags.PLAYER)) {
 			// isDown is cleared when the player leaves, which ends the chain of downward moves.
 			isDown = true;
 			MoveTrap ();
@@ -13,7 +13,7 @@ public class TrapPlatform : TrapBase {
 	}
 
 	public override void OnTriggerExit2D(Collider2D col){
-		if (col.CompareTag ("Player")) {
+		if (col.CompareTag (Tags.PLAYER)) {
 			isDown = false;
 		}
 	}

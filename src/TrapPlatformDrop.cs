@@ -12,7 +12,7 @@ public class TrapPlatformDrop : TrapBase {
 	}
 
 	public override void OnTriggerEnter2D(Collider2D col){
-		if (col.CompareTag ("Player")) {
+		if (col.CompareTag (Tags.PLAYER)) {
 			// Each entry by the player starts a new fall and reset timer.
 			DG.Tweening.Sequence seq = DG.Tweening.DOTween.Sequence ();
 			seq.AppendInterval (timeDrop).AppendCallback (() => {
