@@ -153,13 +153,13 @@ public class GameSharedPref {
 		var lev = GetLevelInWorld (GetCurrentWorld ());
 		if (level >= lev) {
 			int tmp = level + 1;
-			if (tmp > 7) {
-				if (GetMaxWorld() < 4) {
-					if (GetCurrentWorld() + 1 <= 4 && GetCurrentWorld() + 1 > GetMaxWorld()) 
+			if (tmp > MAX_LEVEL) {
+				if (GetMaxWorld() < MAX_WORLD) {
+					if (GetCurrentWorld() + 1 <= MAX_WORLD && GetCurrentWorld() + 1 > GetMaxWorld()) 
 						SetMaxWorld(GetCurrentWorld() + 1);
 				}
 			}
-			SetLevelInWorld(GetCurrentWorld(), tmp > 7? 7: tmp);
+			SetLevelInWorld(GetCurrentWorld(), tmp > MAX_LEVEL? MAX_LEVEL: tmp);
 		}
 	}
 	
@@ -168,23 +168,23 @@ public class GameSharedPref {
 		if (PlayerPrefs.GetInt ("new_world" + (GetMaxWorld() + 1)) == 1)
 			return;
 
-		if (GetMaxWorld() == 2 && GetLevelInWorld(2) == 7) {
+		if (GetMaxWorld() == 2 && GetLevelInWorld(2) == MAX_LEVEL) {
 			SetMaxWorld(3);
 			PlayerPrefs.SetInt ("new_world3", 1);
 		}
-		else if (GetMaxWorld() == 3 && GetLevelInWorld(3) == 7) {
+		else if (GetMaxWorld() == 3 && GetLevelInWorld(3) == MAX_LEVEL) {
 			SetMaxWorld(4);
 			PlayerPrefs.SetInt ("new_world4", 1);
 		}
-		else if (GetMaxWorld() == 4 && GetLevelInWorld(4) == 7) {
+		else if (GetMaxWorld() == 4 && GetLevelInWorld(4) == MAX_LEVEL) {
 			SetMaxWorld(5);
 			PlayerPrefs.SetInt ("new_world5", 1);
 		}
-		else if (GetMaxWorld() == 5 && GetLevelInWorld(5) == 7) {
+		else if (GetMaxWorld() == 5 && GetLevelInWorld(5) == MAX_LEVEL) {
 			SetMaxWorld(6);
 			PlayerPrefs.SetInt ("new_world6", 1);
 		}
-		else if (GetMaxWorld() == 6 && GetLevelInWorld(6) == 7) {
+		else if (GetMaxWorld() == 6 && GetLevelInWorld(6) == MAX_LEVEL) {
 			SetMaxWorld(7);
 			PlayerPrefs.SetInt ("new_world7", 1);
 		}

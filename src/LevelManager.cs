@@ -71,7 +71,7 @@ public class LevelManager : Torronor.SingletonGame<LevelManager>
         /// </summary>
         public int MaxCoinLevel ()
         {
-                int totalCoin = Mathf.RoundToInt(ControllerManager.Instance.totalCoinEat + time*0.3f);
+                int totalCoin = Mathf.RoundToInt(ControllerManager.Instance.totalCoinEat + time*Constants.RATIO_COIN_BONUS);
                 return totalCoin;
         }
         public int GetTimeRemaining()

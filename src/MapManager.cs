@@ -27,7 +27,7 @@ public class MapManager : SingletonGame<MapManager>
         scrollView.onDragStarted += OnDragStartWord;
         dotList[0].SetActive(true);
         Singleton<AdmobManager>.Instance.HideBanner();
-        SoundManager.Instance.PlayMusic("menu_music");
+        SoundManager.Instance.PlayMusic(Constants.MENU_MUSIC);
         Singleton<GoogleAnalyticManager>.Instance.LogScreen(ScreenTrack.MapScene.ToString());
     }
 

@@ -28,9 +28,9 @@ public class MenuManager : SingletonGame<MenuManager>
         // set.
         if (!GameSharedPref.IsFirst())
         {
-            GameSharedPref.SetLife(2);
-            GameSharedPref.SetKame(2);
-            GameSharedPref.SetPower(40);
+            GameSharedPref.SetLife(GameSharedPref.MIN_LIFE);
+            GameSharedPref.SetKame(GameSharedPref.MIN_KAME);
+            GameSharedPref.SetPower(GameSharedPref.MIN_POWER);
             GameSharedPref.SetCoin(100);
             GameSharedPref.SetMaxWorld(1);
             SoundManager.Instance.SoundOn();
@@ -63,7 +63,7 @@ public class MenuManager : SingletonGame<MenuManager>
             Destroy((event1[1] as OpenIABEventManager).gameObject);
         }
         Singleton<AdmobManager>.Instance.HideBanner();
-        SoundManager.Instance.PlayMusic("menu_music");
+        SoundManager.Instance.PlayMusic(Constants.MENU_MUSIC);
         GameSharedPref.SetNewWorld();
     }
 
@@ -99,7 +99,7 @@ public class MenuManager : SingletonGame<MenuManager>
         }
         // Music is always played again after a toggle, so turning it back on resumes the menu
         // track.
-        SoundManager.Instance.PlayMusic("menu_music");
+        SoundManager.Instance.PlayMusic(Constants.MENU_MUSIC);
     }
 
     public void OnClickPlay()
@@ -133,7 +133,7 @@ public class MenuManager : SingletonGame<MenuManager>
         {
             SoundManager.Instance.PlaySound("button_click");
             // Cancel passes nothing, so closing the popup just dismisses it.
-            SingletonGame<PopupConfirm>.Instance.Show("EXIT GAME", "Are you sure to exit game?",delegate { Application.Quit(); });
+            SingletonGame<PopupConfirm>.Instance.Show("EXIT GAME", Constants.MENU_EXIT_GAME,delegate { Application.Quit(); });
         }
     }
 }

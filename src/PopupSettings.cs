@@ -72,7 +72,7 @@ public class PopupSettings : SingletonGame<PopupSettings>
             buttonMusic.spriteName = "on_button";
             SoundManager.Instance.MusicOn();
         }
-        SoundManager.Instance.PlayMusic("play_music");
+        SoundManager.Instance.PlayMusic(Constants.MAIN_MUSIC);
     }
 
     public void OnClickMenu()
@@ -94,7 +94,7 @@ public class PopupSettings : SingletonGame<PopupSettings>
 
     public void OnClickReplay()
     {
-        SingletonGame<PopupConfirm>.Instance.Show("Confirm", "Are you sure to restart level?",
+        SingletonGame<PopupConfirm>.Instance.Show("Confirm", Constants.POPUP_SETTING,
            delegate
            {
                Time.timeScale = 1;

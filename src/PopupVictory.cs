@@ -103,7 +103,7 @@ public class PopupVictory : SingletonGame<PopupVictory>
 		
 		// RoundToInt gives 3, so one bonus coin is paid per 3 seconds. For example, 10 s left pays
 		// coins on ticks 3, 6 and 9, which is 3 coins.
-		ratio = Mathf.RoundToInt(3.3333333f);
+		ratio = Mathf.RoundToInt(1 / Constants.RATIO_COIN_BONUS);
 		txtClock.text = Utils.ConvertSecondToTimer(totalTimeRemaining);
 		txtCoin.text = totalCoinEat.ToString();
 		txtHighest.text = "Highest : " + GameSharedPref.GetMaxCoinLevel(GameSharedPref.GetCurrentWorld(), GameSharedPref.GetCurrentLevel());
@@ -142,7 +142,7 @@ public class PopupVictory : SingletonGame<PopupVictory>
 					SoundManager.Instance.PlaySound("eat_coin");
 				});
 				PoolUtils.Despawn(coinSprite, 0.4f);
-				ratio = Mathf.RoundToInt(3.3333333f);
+				ratio = Mathf.RoundToInt(1 / Constants.RATIO_COIN_BONUS);
 			}
 
 			if (totalTimeRemaining <= 0)
@@ -231,10 +231,10 @@ public class PopupVictory : SingletonGame<PopupVictory>
 		SoundManager.Instance.PlaySound("button_click");
 
 		// Win game
-		if (GameSharedPref.GetCurrentLevel() == 7)
+		if (GameSharedPref.GetCurrentLevel() == GameSharedPref.MAX_LEVEL)
 		{
 			// Worlds 1 to 4 go back to the map. After world 4 the end scene loads.
-			if (GameSharedPref.GetCurrentWorld() + 1 <= 4)
+			if (GameSharedPref.GetCurrentWorld() + 1 <= GameSharedPref.MAX_WORLD)
 			{
 				Application.LoadLevel("MapScene");
 			}

@@ -31,12 +31,12 @@ public class ShopItem : MonoBase {
 	}
 	public void OnClickBuyCoin(){
 		if (IsMax ()) {
-			PopupConfirm.Instance.Show ("Warning", "Max level reached", () => {
+			PopupConfirm.Instance.Show ("Warning", Constants.SHOP_MAX_ITEM, () => {
 			});
 			return;
 		}
 		if (!effectRun) {
-			PopupConfirm.Instance.Show ("Confirm", "Are you sure to buy?", () => {
+			PopupConfirm.Instance.Show ("Confirm", Constants.SHOP_BUY_ITEM, () => {
 				if (GetCoin () <= GameSharedPref.GetCoin()) {
 					GameSharedPref.SetCoin ((int)-GetCoin ());
 					CheckBuyItem ();
@@ -117,10 +117,10 @@ public class ShopItem : MonoBase {
 
 		if (type == ShopItemType.Heart) {
 			num = GameSharedPref.GetLife ();
-			if(num == 6){
+			if(num == GameSharedPref.MAX_LIFE){
 				maxSprite.SetActive(true);
 			}
-			if(num >= 6){
+			if(num >= GameSharedPref.MAX_LIFE){
 				txtCoin.text = "Max";
 				txtMoney.text = "Max";
 			}else{
@@ -130,10 +130,10 @@ public class ShopItem : MonoBase {
 
 		} else if (type == ShopItemType.Kame) {
 			num = GameSharedPref.GetKame ();
-			if(num == 6){
+			if(num == GameSharedPref.MAX_KAME){
 				maxSprite.SetActive(true);
 			}
-			if(num >= 6){
+			if(num >= GameSharedPref.MAX_KAME){
 				txtCoin.text = "Max";
 				txtMoney.text = "Max";
 			}else{

@@ -32,7 +32,7 @@ namespace Scenes
 		{
 			Services.Ensure();
 			int world = GameSharedPref.GetCurrentWorld();
-			bool boss = GameSharedPref.GetCurrentLevel() == 7;
+			bool boss = GameSharedPref.GetCurrentLevel() == GameSharedPref.MAX_LEVEL;
 
 			Menus.Sound();
 			LevelManager level = Kit.Obj("LevelManager").AddComponent<LevelManager>();

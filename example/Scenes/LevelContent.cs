@@ -22,7 +22,7 @@ namespace Scenes
 
 		static Vector3 V(float x, float y) { return new Vector3(x, y, 0); }
 
-		static GameObject Thing(string name, float x, float y, float w, float h, bool trigger, string tag = "Untagged", int layer = 0)
+		static GameObject Thing(string name, float x, float y, float w, float h, bool trigger, string tag = Tags.UNTAGGED, int layer = 0)
 		{
 			GameObject go = Kit.Obj(name, null, x, y);
 			go.tag = tag;
@@ -186,7 +186,7 @@ namespace Scenes
 		static EnemyAI Walker(EnemyAI enemy, float x)
 		{
 			foreach (float side in new[] { -4f, 4f })
-				Thing("Wall", x + side, 0, 0.4f, 1.2f, false, "Untagged", Level.GroundLayer);
+				Thing("Wall", x + side, 0, 0.4f, 1.2f, false, Tags.UNTAGGED, Level.GroundLayer);
 			return enemy;
 		}
 

@@ -9,7 +9,7 @@ namespace Scenes
 {
 	public static class Menus
 	{
-		static readonly string[] musics = { "menu_music", "play_music", "Stage_A", "Stage_B", "Boss_A", "Boss_B", "time_tick" };
+		static readonly string[] musics = { Constants.MENU_MUSIC, Constants.MAIN_MUSIC, "Stage_A", "Stage_B", "Boss_A", "Boss_B", "time_tick" };
 
 		static readonly string[] sounds = { "button_click", "Attack_Fire_02", "Attack_Sword_01", "Cha_Jump_01", "Power_Up_01",
 			"break", "defeat", "victory", "eat_coin", "eat_kame", "eat_life", "enemy_die", "explosion_single", "kame",
@@ -93,7 +93,7 @@ namespace Scenes
 			map.scrollView.gameObject.AddComponent<ScrollSwipe>().step = 300;
 			map.levelWorldList = new List<Transform>();
 			map.dotList = new List<GameObject>();
-			for (int i = 1; i <= 4; i++)
+			for (int i = 1; i <= GameSharedPref.MAX_WORLD; i++)
 			{
 				MapItemWorld world = Kit.Sprite("World" + i, map.scrollView.transform, "khung_map").gameObject.AddComponent<MapItemWorld>();
 				world.transform.localPosition = new Vector3((i - 1) * 300, 0, 0);

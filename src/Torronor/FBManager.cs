@@ -55,11 +55,11 @@ public class FBManager : SingletonGame<FBManager> {
 
 		// Every received notification grants 100 coins. The message, additionalData and isActive
 		// are not read.
-		GameSharedPref.SetCoin(100);
+		GameSharedPref.SetCoin(Constants.COIN_PUSH_NOTIFICATION);
         // The coins are granted even when no PopupConfirm exists to show the message.
         if(SingletonGame<PopupConfirm>.Instance != null)
         {
-            SingletonGame<PopupConfirm>.Instance.Show("Rewards","You received "+100+" coins",()=>{
+            SingletonGame<PopupConfirm>.Instance.Show("Rewards","You received "+Constants.COIN_PUSH_NOTIFICATION+" coins",()=>{
 
 			});
 		}

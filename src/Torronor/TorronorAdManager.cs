@@ -52,7 +52,7 @@ public class TorronorAdManager : SingletonGame<TorronorAdManager>
 	public void GetGameInfo()
 	{
 		
-		HTTPClientMain.Instance.GET("/getGameInfo/",HTTPData.CreateData(new string[]{"gameId"},new string[]{TorronorAdManager.Instance.gameId}),(HTTPResponseCallback callback)=>{
+		HTTPClientMain.Instance.GET(RouterAds.GET_GAME_INFO,HTTPData.CreateData(new string[]{"gameId"},new string[]{TorronorAdManager.Instance.gameId}),(HTTPResponseCallback callback)=>{
 
 			// An empty reply means the request failed or returned nothing. In that case gameInfo
 			// keeps its previous value and no update check runs.
@@ -133,7 +133,7 @@ public class TorronorAdManager : SingletonGame<TorronorAdManager>
 
 		
 
-		HTTPClientMain.Instance.GET("/getActiveGame/",HTTPData.CreateData(new string[]{"userId","gameId"},new string[]{userId,gameId}),
+		HTTPClientMain.Instance.GET(RouterAds.GET_ACTIVE_GAME,HTTPData.CreateData(new string[]{"userId","gameId"},new string[]{userId,gameId}),
 
 			(HTTPResponseCallback active)=>{
 
@@ -157,7 +157,7 @@ public class TorronorAdManager : SingletonGame<TorronorAdManager>
 							// The ad list is requested only once an active config exists. Without
 							// one, getCallback is never invoked. This inner callback runs later,
 							// outside the surrounding try.
-							HTTPClientMain.Instance.GET("/getAllAds/",HTTPData.CreateData(new string[]{"userId","gameId"},new string[]{userId,gameId}),
+							HTTPClientMain.Instance.GET(RouterAds.GET_ALL_ADS,HTTPData.CreateData(new string[]{"userId","gameId"},new string[]{userId,gameId}),
 								(HTTPResponseCallback callback)=>{
 									
 
@@ -225,7 +225,7 @@ public class TorronorAdManager : SingletonGame<TorronorAdManager>
 	{
 		
 		// Fire-and-forget log. The response is ignored.
-		HTTPClientMain.Instance.GET("/addLogs/",HTTPData.CreateData(new []{"objectType","detail","type","userId"},new []{"gameAd",adId,"view",userId}),(HTTPResponseCallback callback)=>{
+		HTTPClientMain.Instance.GET(RouterAds.AD_GAME_LOGS,HTTPData.CreateData(new []{"objectType","detail","type","userId"},new []{LogType.GAME_AD_LOG,adId,LogType.VIEW_LOG,userId}),(HTTPResponseCallback callback)=>{
 
 		});
 	}
@@ -234,7 +234,7 @@ public class TorronorAdManager : SingletonGame<TorronorAdManager>
 	{
 
 		
-		HTTPClientMain.Instance.GET("/addLogs/",HTTPData.CreateData(new []{"objectType","detail","type","userId"},new []{"gameAd",adId,"click",userId}),(HTTPResponseCallback callback)=>{
+		HTTPClientMain.Instance.GET(RouterAds.AD_GAME_LOGS,HTTPData.CreateData(new []{"objectType","detail","type","userId"},new []{LogType.GAME_AD_LOG,adId,LogType.CLICK_LOG,userId}),(HTTPResponseCallback callback)=>{
 
 		});
 	}
@@ -252,7 +252,7 @@ public class TorronorAdManager : SingletonGame<TorronorAdManager>
 
 	public void PutActivePlayGame()
 	{
-		HTTPClientMain.Instance.GET("/addLogs/",HTTPData.CreateData(new []{"objectType","detail","type","userId"},new []{"activeInDay",gameId,"view",userId}),(HTTPResponseCallback callback)=>{
+		HTTPClientMain.Instance.GET(RouterAds.AD_GAME_LOGS,HTTPData.CreateData(new []{"objectType","detail","type","userId"},new []{LogType.ACTIVE_IN_DAY_LOG,gameId,LogType.VIEW_LOG,userId}),(HTTPResponseCallback callback)=>{
 
 		});
 	}
@@ -260,28 +260,28 @@ public class TorronorAdManager : SingletonGame<TorronorAdManager>
 	public void PutViewExitGame()
 	{
 
-		HTTPClientMain.Instance.GET("/addLogs/",HTTPData.CreateData(new []{"objectType","type","userId"},new []{"exitGame","view",userId}),(HTTPResponseCallback callback)=>{
+		HTTPClientMain.Instance.GET(RouterAds.AD_GAME_LOGS,HTTPData.CreateData(new []{"objectType","type","userId"},new []{LogType.EXIT_GAME_LOG,LogType.VIEW_LOG,userId}),(HTTPResponseCallback callback)=>{
 
 		});
 	}
 
 	public void PutClickInExitGame()
 	{
-		HTTPClientMain.Instance.GET("/addLogs/",HTTPData.CreateData(new []{"objectType","type","userId"},new []{"clickInExitGame","click",userId}),(HTTPResponseCallback callback)=>{
+		HTTPClientMain.Instance.GET(RouterAds.AD_GAME_LOGS,HTTPData.CreateData(new []{"objectType","type","userId"},new []{LogType.EXIT_GAME_CLICK_LOG,LogType.CLICK_LOG,userId}),(HTTPResponseCallback callback)=>{
 
 		});
 	}
 
 	public void PutViewMoreGame()
 	{
-		HTTPClientMain.Instance.GET("/addLogs/",HTTPData.CreateData(new []{"objectType","type","userId"},new []{"moregame","view",userId}),(HTTPResponseCallback callback)=>{
+		HTTPClientMain.Instance.GET(RouterAds.AD_GAME_LOGS,HTTPData.CreateData(new []{"objectType","type","userId"},new []{LogType.MOREGAME_LOG,LogType.VIEW_LOG,userId}),(HTTPResponseCallback callback)=>{
 
 		});
 	}
 
 	public void PutClickInMoreGame(string adId)
 	{
-		HTTPClientMain.Instance.GET("/addLogs/",HTTPData.CreateData(new []{"objectType","detail","type","userId"},new []{"clickAdInMoreGame",adId,"click",userId}),(HTTPResponseCallback callback)=>{
+		HTTPClientMain.Instance.GET(RouterAds.AD_GAME_LOGS,HTTPData.CreateData(new []{"objectType","detail","type","userId"},new []{LogType.CLICK_AD_IN_MOREGAME,adId,LogType.CLICK_LOG,userId}),(HTTPResponseCallback callback)=>{
 
 		});
 	}
