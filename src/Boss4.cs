@@ -81,7 +81,7 @@ public class Boss4 : EnemyBase {
 			Transform p = points[Random.Range(0, points.Count)];
 			enemyTrans.DOMove(p.position, 2f)
 			.OnComplete(() => {
-				Shoot ();;
+				Shoot ();
 				// The first top phase lasts 6 moves. Later top phases are reset to 5.
 				numberTop--;
 				if(numberTop == 0)

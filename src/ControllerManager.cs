@@ -330,7 +330,7 @@ public class ControllerManager : SingletonGame<ControllerManager> {
             lifeList[i].DeactiveChild ();
         }
         for (int i = 0; i < numberLife; i++) {
-            lifeList[i].gameObject.SetActive (true);;
+            lifeList[i].gameObject.SetActive (true);
         }
         for (int i = 0; i < totalLife; i++) {
             lifeList[i].ActiveChild ();
@@ -401,7 +401,7 @@ public class ControllerManager : SingletonGame<ControllerManager> {
         totalCoinEat += coin;
         // Passes the delta, not the total, so SetCoin is relied on to add.
         GameSharedPref.SetCoin (coin);
-        txtCoin.text = GameSharedPref.GetCoin().ToString(); ;
+        txtCoin.text = GameSharedPref.GetCoin().ToString();
     }
 
     public void ShowCoin () {

@@ -120,7 +120,6 @@ public class EnemyAI : EnemyBase
 
     void Start()
     {
-        TargetTracker[] tr = GetComponents<TargetTracker>();
         tracker = GetComponent<TargetTracker>();
         // The X offset is read once here and kept unsigned in spirit; every later write uses
         // revert * offset or -offset, so the inspector value sets the magnitude for both facings.

@@ -12,20 +12,17 @@ public class JsonUtils
 		// Resources.Load returns null when no TextAsset exists at this path, so reading .text then
 		// throws instead of returning default(T).
 		TextAsset text_asset = Resources.Load(from_file_txt, typeof(TextAsset)) as TextAsset;
-		T converter = JsonReader.Deserialize<T>(text_asset.text);
-		return converter;
+		return JsonReader.Deserialize<T>(text_asset.text);
 	}
 	
 	public static string ExportDataString<T>(T inputDataObj)
 	{
-		string jsonOutput = JsonWriter.Serialize(inputDataObj);
-		return jsonOutput;
+		return JsonWriter.Serialize(inputDataObj);
 	}
 	
 	public static T ParserDataFromJsonString<T>(string json)
 	{
-		T converter = JsonReader.Deserialize<T>(json);
-		return converter;
+		return JsonReader.Deserialize<T>(json);
 	}
 	
 	public static string ParserContentDataToText(string txtFile)

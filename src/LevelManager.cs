@@ -71,8 +71,7 @@ public class LevelManager : Torronor.SingletonGame<LevelManager>
         /// </summary>
         public int MaxCoinLevel ()
         {
-                int totalCoin = Mathf.RoundToInt(ControllerManager.Instance.totalCoinEat + time*Constants.RATIO_COIN_BONUS);
-                return totalCoin;
+                return Mathf.RoundToInt(ControllerManager.Instance.totalCoinEat + time*Constants.RATIO_COIN_BONUS);
         }
         public int GetTimeRemaining()
         {

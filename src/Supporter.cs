@@ -37,7 +37,6 @@ public class Supporter : CharacterBase {
 				SoundManager.Instance.PlaySound("kame");
 			}
 			SetAnimationName(meet);
-			TableHelp thelp = col.GetComponent<TableHelp>();
 			SingletonGame<PanelHelp>.Instance.Show(message);
 		}
 	}

@@ -5,7 +5,6 @@ public class TableHelp : MonoBase {
 
 	public override void OnTriggerEnter2D(Collider2D col){
 		if (col.CompareTag (Tags.PLAYER)) {
-			TableHelp mess = col.GetComponent<TableHelp> ();
 			// Each help sign passes its own message; the panel is shared, so only one text is
 			// shown at a time.
 			PanelHelp.Instance.Show (message);

@@ -31,9 +31,7 @@ public class HTTPData {
 	{
 		// For example, {userId:a, gameId:b} gives "?userId=a&gameId=b". An empty dictionary gives
 		// "?".
-		string lol = "?" + string.Join("&", data.Select(x => x.Key + "=" + x.Value).ToArray());
-
-		return lol;
+		return "?" + string.Join("&", data.Select(x => x.Key + "=" + x.Value).ToArray());
 	}
 
 

@@ -22,28 +22,22 @@ namespace Torronor
 		{
 			// Returns null when the spawned object has no T component, so callers must check for
 			// it.
-			Transform t = PoolManager.Pools[POOL_KEY].Spawn(transform, position, rotation);
-			T script = t.GetComponent<T>();
-			return script;
+			return PoolManager.Pools[POOL_KEY].Spawn(transform, position, rotation).GetComponent<T>();
 		}
 
 		public static T Spawn<T>(string prefapName, Vector3 position, Quaternion rotation) where T : Component
 		{
-			Transform t = PoolManager.Pools[POOL_KEY].Spawn(prefapName, position, rotation);
-			T script = t.GetComponent<T>();
-			return script;
+			return PoolManager.Pools[POOL_KEY].Spawn(prefapName, position, rotation).GetComponent<T>();
 		}
 
 		public static Transform Spawn(string prefapName, Vector3 position, Quaternion rotation)
 		{
-			Transform t = PoolManager.Pools[POOL_KEY].Spawn(prefapName, position, rotation);
-			return t;
+			return PoolManager.Pools[POOL_KEY].Spawn(prefapName, position, rotation);
 		}
 
 		public static Transform Spawn(Transform transform, Vector3 position, Quaternion rotation)
 		{
-			Transform t = PoolManager.Pools[POOL_KEY].Spawn(transform, position, rotation);
-			return t;
+			return PoolManager.Pools[POOL_KEY].Spawn(transform, position, rotation);
 		}
 		#endregion
 

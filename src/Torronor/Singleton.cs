@@ -43,8 +43,8 @@ namespace Torronor {
 		/// kept.
 		/// </summary>
 		public virtual void Awake() {
-				T[] listO = FindObjectsOfType< T >() as T[];
-				if (listO.Length > 1 && Instance != this)
+				T[] instances = FindObjectsOfType< T >();
+				if (instances.Length > 1 && Instance != this)
 			        {
 			            Destroy(gameObject);
 			        }

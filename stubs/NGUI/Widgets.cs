@@ -67,7 +67,7 @@ public static class NGUITools
 	/// <summary>A copy of prefab under parent at local zero, no rotation, scale one (as NGUI does).</summary>
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
-		GameObject go = (GameObject)Object.Instantiate(prefab);
+		GameObject go = Object.Instantiate(prefab);
 		Transform t = go.transform;
 		t.parent = parent.transform;
 		t.localPosition = Vector3.zero;

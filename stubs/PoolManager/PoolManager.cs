@@ -49,7 +49,7 @@ namespace PathologicalGames
 			Copy copy = copies.Find(c => c.prefab == prefab && !c.instance.gameObject.activeSelf);
 			if (copy == null)
 			{
-				GameObject go = (GameObject)Object.Instantiate(prefab.gameObject);
+				GameObject go = Object.Instantiate(prefab.gameObject);
 				go.name = prefab.name;
 				copy = new Copy { prefab = prefab, instance = go.transform };
 				copies.Add(copy);
