@@ -62,17 +62,17 @@ public static class Commands
 		if (method == null || method == "down" || method == "up")
 		{
 			tk2dButton button = target.GetComponent<tk2dButton>();
-			ETCButton etc = target.GetComponent<ETCButton>();
-			found = button != null || etc != null;
+			ETCButton etcButton = target.GetComponent<ETCButton>();
+			found = button != null || etcButton != null;
 			if (method == null || method == "down")
 			{
 				if (button != null && button.ButtonDownEvent != null) button.ButtonDownEvent(button);
-				if (etc != null) etc.onDown.Invoke();
+				if (etcButton != null) etcButton.onDown.Invoke();
 			}
 			if (method == null || method == "up")
 			{
 				if (button != null && button.ButtonUpEvent != null) button.ButtonUpEvent(button);
-				if (etc != null) etc.onUp.Invoke();
+				if (etcButton != null) etcButton.onUp.Invoke();
 			}
 		}
 		else

@@ -145,14 +145,14 @@ public class Boss4 : EnemyBase {
 			.AppendInterval(i * 0.5f + 0.5f)
 			.AppendCallback(() => {
 				SetAnimationState(1, fireAnimation, false);
-				BulletBoss trans = PoolUtils.Spawn<BulletBoss>("[Bullet]Boss5", gunTip.position, Quaternion.identity);
+				BulletBoss bullet = PoolUtils.Spawn<BulletBoss>("[Bullet]Boss5", gunTip.position, Quaternion.identity);
 				
 				// The tween duration is bulletSpeed * 5 * fixedDeltaTime seconds. With a speed of
 				// 10 and a step of 0.02 that is 1 second, so a larger speed means a slower shot.
-				trans.transform.DOMove(new Vector3(ControllerManager.GetSongoku().transform.position.x, ControllerManager.GetSongoku().transform.position.y + 0.2f), bulletSpeed * 5f * Time.fixedDeltaTime)
+				bullet.transform.DOMove(new Vector3(ControllerManager.GetSongoku().transform.position.x, ControllerManager.GetSongoku().transform.position.y + 0.2f), bulletSpeed * 5f * Time.fixedDeltaTime)
 				.OnComplete(() => {
-						PoolUtils.Spawn("[Effect]Fire2", trans.transform.position, Quaternion.identity);
-						trans.DestroyBullet();
+						PoolUtils.Spawn("[Effect]Fire2", bullet.transform.position, Quaternion.identity);
+						bullet.DestroyBullet();
 				});
 				
 			});
@@ -215,12 +215,12 @@ public class Boss4 : EnemyBase {
 		if(!isDie)
 		{
 			// All boss bullets in the scene are cleared so none can hit the hero after the win.
-			BulletBoss[] points = FindObjectsOfType<BulletBoss>();
-			if(points.Length > 0)
+			BulletBoss[] bullets = FindObjectsOfType<BulletBoss>();
+			if(bullets.Length > 0)
 			{
-				for(int i = 0; i < points.Length; i++)
+				for(int i = 0; i < bullets.Length; i++)
 				{
-					PoolUtils.Despawn(points[i].transform);
+					PoolUtils.Despawn(bullets[i].transform);
 				}
 			}
 			

@@ -122,13 +122,13 @@ public class BossTenshinhan : EnemyBase
 
     void ActionShootSkill2()
     {
-        Vector3[] Trans = new[]{
+        Vector3[] paths = new[]{
             enemyTrans.position,
             pointFly.position,
         };
         // PathMode.Ignore keeps the path from rotating the transform. The 1 second SetDelay holds
         // the boss in place before it flies up.
-        enemyTrans.DOPath(Trans, 1f, PathType.Linear, PathMode.Ignore, 10, Color.green).SetDelay(1f).SetEase(Ease.Linear).OnComplete(() =>
+        enemyTrans.DOPath(paths, 1f, PathType.Linear, PathMode.Ignore, 10, Color.green).SetDelay(1f).SetEase(Ease.Linear).OnComplete(() =>
         {
             // FireBoss stays on during the airborne stages. Skill3 turns it off again after
             // landing.
@@ -158,7 +158,7 @@ public class BossTenshinhan : EnemyBase
 
     void ActionShootSkill2Expand()
     {
-        Transform[] PTrans = new[]{
+        Transform[] points = new[]{
             pointBullet1,
             pointBullet2
         };
@@ -170,7 +170,7 @@ public class BossTenshinhan : EnemyBase
                 SetAnimationState(1, fireAnimation, false);
                 // Each burst picks one of the two spawn points at random. The int overload of
                 // Random.Range excludes the upper bound, so both indices 0 and 1 can come up.
-                Vector3 start = PTrans[Random.Range(0, PTrans.Length)].position;
+                Vector3 start = points[Random.Range(0, points.Length)].position;
                 for (int i = 0; i < 8; i++)
                 {
                     BulletBoss bullet = PoolUtils.Spawn<BulletBoss>(skill4, start, Quaternion.Euler(0, 0, i * 45));
@@ -189,13 +189,13 @@ public class BossTenshinhan : EnemyBase
 
     void ActionShootSkill3()
     {
-        Vector3[] Trans = new[]{
+        Vector3[] paths = new[]{
             enemyTrans.position,
             GetTempStand().position
         };
         // GetTempStand switches between the two stand points, so each lap lands on the other
         // platform. Skill1 then snaps to that same tempStand.
-        enemyTrans.DOPath(Trans, 0.5f, PathType.Linear, PathMode.Ignore, 10, Color.green).SetDelay(1f).SetEase(Ease.Linear).OnComplete(() =>
+        enemyTrans.DOPath(paths, 0.5f, PathType.Linear, PathMode.Ignore, 10, Color.green).SetDelay(1f).SetEase(Ease.Linear).OnComplete(() =>
         {
             SoundManager.Instance.PlaySound("ten_skill3");
             FireBoss.SetActive(false);

@@ -266,11 +266,11 @@ public class EnemyAI : EnemyBase
             SetAnimationState(1, deathAnimation, false);
             enemyController2D.StopWalk();
             
-            Sequence init = DOTween.Sequence();
+            Sequence seq = DOTween.Sequence();
 
             // Reward and destruction wait 0.5s so the death animation and sound can play before
             // the object goes away.
-            init.AppendInterval(0.5f).AppendCallback(() =>
+            seq.AppendInterval(0.5f).AppendCallback(() =>
             {
                 AddReward();
                 Destroy(gameObject);

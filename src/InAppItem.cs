@@ -35,9 +35,9 @@ public class InAppItem : MonoBase
 
 	private void Buy()
 	{
-		InAppManager.Instance.PurchaseProduct(sku, delegate(PurchaseCallBack shop) 
+		InAppManager.Instance.PurchaseProduct(sku, delegate(PurchaseCallBack result) 
 		{
-			if (shop.success)
+			if (result.success)
 			{
 				// Coins are granted only on success. A failure shows a message and leaves coins
 				// unchanged.

@@ -23,20 +23,20 @@ public class MapManager : SingletonGame<MapManager>
 		// Time is restored here because the pause popup sets timeScale to 0 before scenes are
 		// switched.
 		Time.timeScale = 1;
-        scrollView.onStoppedMoving += OnStoppedWord;
-        scrollView.onDragStarted += OnDragStartWord;
+        scrollView.onStoppedMoving += OnStoppedWorld;
+        scrollView.onDragStarted += OnDragStartWorld;
         dotList[0].SetActive(true);
         Singleton<AdmobManager>.Instance.HideBanner();
         SoundManager.Instance.PlayMusic(Constants.MENU_MUSIC);
         Singleton<GoogleAnalyticManager>.Instance.LogScreen(ScreenTrack.MapScene.ToString());
     }
 
-    private void OnDragStartWord()
+    private void OnDragStartWorld()
     {
         effectBack.gameObject.SetActive(false);
     }
 
-    private void OnStoppedWord()
+    private void OnStoppedWorld()
     {
         effectBack.gameObject.SetActive(true);
         // The world snapped to is found by matching the rounded absolute x of the scroll view
@@ -94,9 +94,9 @@ public class MapManager : SingletonGame<MapManager>
         worldGroup.DOLocalMoveY(1000, 0.58f).SetEase(curve);
         levelGroup.DOLocalMoveY(0, 0.58f).SetEase(curve);
         txtRuntime.text = mapName;
-        var dem = GameSharedPref.GetLevelInWorld(worldId);
+        var levelCurrent = GameSharedPref.GetLevelInWorld(worldId);
         // Centres the grid on the saved level for this world, which is 1-based. A value of 0 would
         // index -1 and throw.
-        gridChild.transform.localPosition = new Vector3(-levelItemList[dem - 1].transform.localPosition.x, gridChild.transform.localPosition.y);
+        gridChild.transform.localPosition = new Vector3(-levelItemList[levelCurrent - 1].transform.localPosition.x, gridChild.transform.localPosition.y);
     }
 }

@@ -57,10 +57,10 @@ public class MenuManager : SingletonGame<MenuManager>
         }
         // Only the second OpenIABEventManager is removed, so exactly one survives a return to the
         // menu when there are two. Three or more are not all handled.
-        var event1 = FindObjectsOfType(typeof(OpenIABEventManager));
-        if (event1.Length > 1)
+        var eventManagers = FindObjectsOfType(typeof(OpenIABEventManager));
+        if (eventManagers.Length > 1)
         {
-            Destroy((event1[1] as OpenIABEventManager).gameObject);
+            Destroy((eventManagers[1] as OpenIABEventManager).gameObject);
         }
         Singleton<AdmobManager>.Instance.HideBanner();
         SoundManager.Instance.PlayMusic(Constants.MENU_MUSIC);

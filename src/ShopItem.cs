@@ -50,8 +50,8 @@ public class ShopItem : MonoBase {
 	public void OnClickBuyInApp(){
 		if (IsMax ())
 			return;
-		InAppManager.Instance.PurchaseProduct (GetSku(), (shop) => {
-			if(shop.success){
+		InAppManager.Instance.PurchaseProduct (GetSku(), (result) => {
+			if(result.success){
 				GoogleAnalyticManager.Instance.ReportEvent(EventCategory.InAppSuccess, "Buy InApp Success sku : " + GetSku());
 				CheckBuyItem ();
 			}else{
@@ -113,49 +113,49 @@ public class ShopItem : MonoBase {
 
 	public void LoadIcon(){
 
-		int num = 0;
+		int level = 0;
 
 		if (type == ShopItemType.Heart) {
-			num = GameSharedPref.GetLife ();
-			if(num == GameSharedPref.MAX_LIFE){
+			level = GameSharedPref.GetLife ();
+			if(level == GameSharedPref.MAX_LIFE){
 				maxSprite.SetActive(true);
 			}
-			if(num >= GameSharedPref.MAX_LIFE){
+			if(level >= GameSharedPref.MAX_LIFE){
 				txtCoin.text = "Max";
 				txtMoney.text = "Max";
 			}else{
-				txtCoin.text = ShopManager.Instance.GetBuyCoin(type, num).ToString();
-				txtMoney.text = ShopManager.Instance.GetBuyInApp(type, num) + "$";
+				txtCoin.text = ShopManager.Instance.GetBuyCoin(type, level).ToString();
+				txtMoney.text = ShopManager.Instance.GetBuyInApp(type, level) + "$";
 			}
 
 		} else if (type == ShopItemType.Kame) {
-			num = GameSharedPref.GetKame ();
-			if(num == GameSharedPref.MAX_KAME){
+			level = GameSharedPref.GetKame ();
+			if(level == GameSharedPref.MAX_KAME){
 				maxSprite.SetActive(true);
 			}
-			if(num >= GameSharedPref.MAX_KAME){
+			if(level >= GameSharedPref.MAX_KAME){
 				txtCoin.text = "Max";
 				txtMoney.text = "Max";
 			}else{
-				txtCoin.text = ShopManager.Instance.GetBuyCoin(type, num).ToString();
-				txtMoney.text = ShopManager.Instance.GetBuyInApp(type, num) + "$";
+				txtCoin.text = ShopManager.Instance.GetBuyCoin(type, level).ToString();
+				txtMoney.text = ShopManager.Instance.GetBuyInApp(type, level) + "$";
 			}
 		} else if (type == ShopItemType.Power) {
-			num = GameSharedPref.GetPower () / 20;
-			if(num == 6){
+			level = GameSharedPref.GetPower () / 20;
+			if(level == 6){
 				maxSprite.SetActive(true);
 			}
-			if(num >= 6){
+			if(level >= 6){
 				txtCoin.text = "Max";
 				txtMoney.text = "Max";
 			}else{
-				txtCoin.text = ShopManager.Instance.GetBuyCoin(type, num).ToString();
-				txtMoney.text = ShopManager.Instance.GetBuyInApp(type, num) + "$";
+				txtCoin.text = ShopManager.Instance.GetBuyCoin(type, level).ToString();
+				txtMoney.text = ShopManager.Instance.GetBuyInApp(type, level) + "$";
 			}
 		}
 
 		for (int i = 0; i < iconList.Count; i++) {
-			if(i < num){
+			if(i < level){
 				iconList[i].SetActive(true);
 			}else{
 				iconList[i].SetActive(false);
@@ -164,33 +164,33 @@ public class ShopItem : MonoBase {
 	}
 
 	public string GetSku() {
-		int num = 0;
+		int level = 0;
 
 		if (type == ShopItemType.Heart) {
-			num = GameSharedPref.GetLife ();
-			return ShopManager.Instance.GetSku(type, num);
+			level = GameSharedPref.GetLife ();
+			return ShopManager.Instance.GetSku(type, level);
 		} else if (type == ShopItemType.Kame) {
-			num = GameSharedPref.GetKame ();
-			return ShopManager.Instance.GetSku(type, num);
+			level = GameSharedPref.GetKame ();
+			return ShopManager.Instance.GetSku(type, level);
 		} else if (type == ShopItemType.Power) {
-			num = GameSharedPref.GetPower () / 20;
-			return ShopManager.Instance.GetSku(type, num);
+			level = GameSharedPref.GetPower () / 20;
+			return ShopManager.Instance.GetSku(type, level);
 		}
 
 		return string.Empty;
 	}
 	public float GetCoin() {
-		int num = 0;
+		int level = 0;
 
 		if (type == ShopItemType.Heart) {
-			num = GameSharedPref.GetLife ();
-			return ShopManager.Instance.GetBuyCoin(type, num);
+			level = GameSharedPref.GetLife ();
+			return ShopManager.Instance.GetBuyCoin(type, level);
 		} else if (type == ShopItemType.Kame) {
-			num = GameSharedPref.GetKame ();
-			return ShopManager.Instance.GetBuyCoin(type, num);
+			level = GameSharedPref.GetKame ();
+			return ShopManager.Instance.GetBuyCoin(type, level);
 		} else if (type == ShopItemType.Power) {
-			num = GameSharedPref.GetPower () / 20;
-			return ShopManager.Instance.GetBuyCoin(type, num);
+			level = GameSharedPref.GetPower () / 20;
+			return ShopManager.Instance.GetBuyCoin(type, level);
 		}
 
 		return 0;

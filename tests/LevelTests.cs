@@ -212,13 +212,13 @@ public class LevelTests : Play
 		Assert.Equal(-10, PanelHelp.Instance.transform.localPosition.y);
 
 		// The waiting platform at 31 starts with the hero on it and carries him.
-		Transform wait = GameObject.Find("PlatformWait").transform;
+		Transform platform = GameObject.Find("PlatformWait").transform;
 		Do("wait 1");
-		Assert.Equal(31, wait.position.x);
+		Assert.Equal(31, platform.position.x);
 		Go(Walk("ButtonRight", "0.5"), "wait 1");
-		Assert.Equal(wait, Hero.transform.parent);
-		Assert.True(wait.position.x > 32);
-		Assert.Equal(wait.position.x, X, 3);
+		Assert.Equal(platform, Hero.transform.parent);
+		Assert.True(platform.position.x > 32);
+		Assert.Equal(platform.position.x, X, 3);
 
 		// The bridge falls, the platform sinks.
 		Level(1, 2, beginX: 376);

@@ -344,9 +344,9 @@ namespace Scenes
 			go.AddComponent<TrapPlatform>();
 
 			go = Thing("TrapPlatformDrop", x += 8, -0.4f, 2, 0.5f, true);
-			Rigidbody2D body2 = go.AddComponent<Rigidbody2D>();
-			body2.isKinematic = true;
-			body2.gravityScale = 0;
+			Rigidbody2D dropBody = go.AddComponent<Rigidbody2D>();
+			dropBody.isKinematic = true;
+			dropBody.gravityScale = 0;
 			TrapPlatformDrop platformDrop = go.AddComponent<TrapPlatformDrop>();
 			platformDrop.timeDrop = 1;
 			platformDrop.timeAppear = 4;

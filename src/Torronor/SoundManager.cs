@@ -101,14 +101,14 @@ namespace Torronor
             audioObject.AddComponent<AudioSource>();
             audioObject.transform.parent = this.transform;
 
-            AudioSource music1 = audioObject.GetComponent<AudioSource>();
-            music1.clip = clipMusic;
-            music1.loop = isLoop;
+            AudioSource audioSource = audioObject.GetComponent<AudioSource>();
+            audioSource.clip = clipMusic;
+            audioSource.loop = isLoop;
             // Set only at creation; later volumeMusic changes don't reach existing sources.
-            music1.volume = volumeMusic;
-            music1.Play();
+            audioSource.volume = volumeMusic;
+            audioSource.Play();
 
-            musicList.Add(music1);
+            musicList.Add(audioSource);
         }
 
         public void StopMusic(string music)

@@ -478,10 +478,10 @@ namespace UnityEngine
 			{
 				if (co.done) continue;
 				var w = co.wait;
-				bool go = kind != null ? kind(w)
+				bool due = kind != null ? kind(w)
 					: w is WaitForSeconds ? Time.now >= co.until - 1e-6
 					: !(w is WaitForFixedUpdate || w is WaitForEndOfFrame || w is Coroutine) && co.lastFrame < frame;
-				if (go) Advance(co);
+				if (due) Advance(co);
 			}
 		}
 
