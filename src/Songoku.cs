@@ -391,7 +391,7 @@ public class Songoku : CharacterBase {
             _isJumping = false;
             // Threshold is 0.1 speed squared. Below it, idle is only set when grounded, so a
             // stalled mid-air motor keeps its current animation.
-            if (_motor.velocity.sqrMagnitude >= 0.010000001f) {
+            if (_motor.velocity.sqrMagnitude >= 0.1f * 0.1f) {
                 if (GetStateAnimation () != CurrentAnimation (walkAnimation) && !isFire && !isDie) {
                     SetAnimationState (0, CurrentAnimation (walkAnimation), true);
                 }
