@@ -1,4 +1,4 @@
-// Ads and more games (jobs 17, 18): the services' TorronorAdManager, the menu's ItemAd slots, the update and
+// Ads and more games: the services' TorronorAdManager, the menu's ItemAd slots, the update and
 // exit popups and the MoreGame scene, against the ad server stand-in serving a temp folder each test writes.
 using System;
 using System.IO;

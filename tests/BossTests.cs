@@ -1,4 +1,4 @@
-// Boss levels (job 16): level 7 of each world through the example's MainGameScene (example/Scenes/Bosses.cs),
+// Boss levels: level 7 of each world through the example's MainGameScene (example/Scenes/Bosses.cs),
 // then the rules of the HP bar, the finish popup and the attack stages.
 using System.Linq;
 using Torronor;

@@ -1,4 +1,4 @@
-// Data (job 21): CVSReader, JsonUtils, HTTPData and PoolUtils over a SpawnPool named "Pools". Nothing in the game
+// Data: CVSReader, JsonUtils, HTTPData and PoolUtils over a SpawnPool named "Pools". Nothing in the game
 // calls CVSReader or the JSON text assets, so these go through the game's classes directly.
 using PathologicalGames;
 using Torronor;

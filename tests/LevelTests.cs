@@ -1,4 +1,4 @@
-// A level of MainGameScene (jobs 7-15) through the example's scene and commands, then the rules they rest on:
+// A level of MainGameScene through the example's scene and commands, then the rules they rest on:
 // life and beam counts, the hurt grace and animation names.
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// The world map and level tiles (jobs 3 and 4), and the save rules they rest on: level and world unlocking.
+// The world map and level tiles, and the save rules they rest on: level and world unlocking.
 using UnityEngine;
 using Xunit;
 

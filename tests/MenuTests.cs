@@ -1,4 +1,4 @@
-// The loading screen and the menu (jobs 1 and 2), and the sound manager's saved on/off flags.
+// The loading screen and the menu, and the sound manager's saved on/off flags.
 using Torronor;
 using UnityEngine;
 using Xunit;

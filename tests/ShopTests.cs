@@ -1,4 +1,4 @@
-// The shop (jobs 5 and 6): upgrades bought with coins by tier, in-app coin packs and upgrades that the
+// The shop: upgrades bought with coins by tier, in-app coin packs and upgrades that the
 // billing stand-in refuses, and a purchase that the test itself makes succeed.
 using OnePF;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Social and analytics (jobs 19, 20): FBManager's SDK starts, invite and feed, the push reward, the RenbeDor
+// Social and analytics: FBManager's SDK starts, invite and feed, the push reward, the RenbeDor
 // share-screenshot dialog (FBScript) and banner (BFNotification), and GoogleAnalyticManager's reports.
 using System.Linq;
 using Torronor;
