@@ -1,5 +1,5 @@
-// Data: CVSReader, JsonUtils, HTTPData and PoolUtils over a SpawnPool named "Pools". Nothing in the game
-// calls CVSReader or the JSON text assets, so these go through the game's classes directly.
+// Data: CSVReader, JsonUtils, HTTPData and PoolUtils over a SpawnPool named "Pools". Nothing in the game
+// calls CSVReader or the JSON text assets, so these go through the game's classes directly.
 using PathologicalGames;
 using Torronor;
 using UnityEngine;
@@ -10,15 +10,15 @@ public class DataTests : Play
 	[Fact]
 	public void CsvGridSplitsQuotedAndPlainFieldsKeepsEmptyOnesAndPrintsIt()
 	{
-		string[,] grid = CVSReader.SplitCsvGrid("WorldId,LevelId,Skin\n1,,\"a, \"\"b\"\"\"\n2,3,plain");
+		string[,] grid = CSVReader.SplitCsvGrid("WorldId,LevelId,Skin\n1,,\"a, \"\"b\"\"\"\n2,3,plain");
 		Assert.Equal(4, grid.GetLength(0));
 		Assert.Equal(4, grid.GetLength(1));
 		Assert.Equal("", grid[1, 1]);
 		Assert.Equal("a, \"b\"", grid[2, 1]);
 		Assert.Equal("plain", grid[2, 2]);
-		Assert.Equal(new[] { "", "x", "" }, CVSReader.SplitCsvLine(",x,\r"));
+		Assert.Equal(new[] { "", "x", "" }, CSVReader.SplitCsvLine(",x,\r"));
 
-		CVSReader.DebugOutputGrid(grid);
+		CSVReader.DebugOutputGrid(grid);
 		Assert.True(Saw("WorldId|LevelId|Skin|\n1||a, \"b\"|\n2|3|plain|\n"));
 	}
 

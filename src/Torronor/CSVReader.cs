@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 namespace Torronor
 {
-public class CVSReader  {
+public class CSVReader  {
 
 
 	//returns the data as a grid of strings that can be
