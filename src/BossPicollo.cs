@@ -300,10 +300,10 @@ public class BossPicollo : EnemyBase
 	public override void OnTriggerEnter2D (Collider2D col)
 	{
 		if (col.CompareTag (Tags.BOX_FIGHTING)) {
-			PoolUtils.Spawn<BulletBoss> ("[Effect]Fire2", new Vector3 (enemyTrans.position.x, enemyTrans.position.y + this.collider2D.size.y / 2), Quaternion.identity);
+			PoolUtils.Spawn ("[Effect]Fire2", new Vector3 (enemyTrans.position.x, enemyTrans.position.y + this.collider2D.size.y / 2), Quaternion.identity);
 			Hurt ();
 		} else if (col.CompareTag (Tags.BULLET_PLAYER)) {
-			PoolUtils.Spawn<BulletBoss> ("[Effect]Fire2", new Vector3 (enemyTrans.position.x, enemyTrans.position.y + this.collider2D.size.y / 2), Quaternion.identity);
+			PoolUtils.Spawn ("[Effect]Fire2", new Vector3 (enemyTrans.position.x, enemyTrans.position.y + this.collider2D.size.y / 2), Quaternion.identity);
 			PoolUtils.Despawn (col.transform);
 			Hurt ();
 		}

@@ -309,12 +309,12 @@ public class BossTenshinhan : EnemyBase
     {
         if (col.CompareTag(Tags.BOX_FIGHTING))
         {
-            PoolUtils.Spawn<BulletBoss>("[Effect]Fire2", new Vector3(enemyTrans.position.x, enemyTrans.position.y + collider2D.size.y / 2), Quaternion.identity);
+            PoolUtils.Spawn("[Effect]Fire2", new Vector3(enemyTrans.position.x, enemyTrans.position.y + collider2D.size.y / 2), Quaternion.identity);
             Hurt();
         }
         else if (col.CompareTag(Tags.BULLET_PLAYER))
         {
-            PoolUtils.Spawn<BulletBoss>("[Effect]Fire2", new Vector3(enemyTrans.position.x, enemyTrans.position.y + collider2D.size.y / 2), Quaternion.identity);
+            PoolUtils.Spawn("[Effect]Fire2", new Vector3(enemyTrans.position.x, enemyTrans.position.y + collider2D.size.y / 2), Quaternion.identity);
             // The player's bullet goes back to the pool on a hit, even while isHurt blocks the
             // damage.
             PoolUtils.Despawn(col.transform);
